@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Update has an empty body, so this component does nothing each frame.
+/// </summary>
+public class ParticleTest : MonoBehaviour {
+	void Update () {
+	}
+}
