@@ -120,6 +120,12 @@ namespace UnityEngine
 		}
 		public Ray ScreenPointToRay(Vector3 screen) => new Ray(transform.position, transform.rotation * Direction(screen));
 		public Vector3 ScreenToWorldPoint(Vector3 screen) => transform.position + transform.rotation * (Direction(screen) * screen.z);
+		public Vector3 WorldToScreenPoint(Vector3 world)
+		{
+			var local = Quaternion.From(System.Numerics.Quaternion.Inverse(transform.rotation.N)) * (world - transform.position);
+			float t = (float)Math.Tan(fieldOfView * Math.PI / 360), aspect = (float)Screen.width / Screen.height;
+			return new Vector3((local.x / local.z / (t * aspect) + 1) * Screen.width / 2, (local.y / local.z / t + 1) * Screen.height / 2, local.z);
+		}
 	}
 
 	public static class Screen

@@ -10,8 +10,9 @@ namespace UnityEngine
 	{
 		public Vector3 min, max;
 		public Vector3 center => (min + max) / 2;
-		public bool Intersects(Bounds o, float eps = 0.001f) =>
-			min.x <= o.max.x + eps && max.x >= o.min.x - eps && min.y <= o.max.y + eps && max.y >= o.min.y - eps && min.z <= o.max.z + eps && max.z >= o.min.z - eps;
+		/// <summary>eps &gt; 0 counts touching boxes, eps &lt; 0 asks for that much overlap.</summary>
+		public bool Intersects(Bounds o, float eps, float epsY) =>
+			min.x <= o.max.x + eps && max.x >= o.min.x - eps && min.y <= o.max.y + epsY && max.y >= o.min.y - epsY && min.z <= o.max.z + eps && max.z >= o.min.z - eps;
 	}
 
 	public class Collider : Component
@@ -24,7 +25,7 @@ namespace UnityEngine
 			get { for (var t = transform; t != null; t = t.parent) { var rb = t.GetComponent<Rigidbody>(); if (rb) return rb; } return null; }
 		}
 		internal virtual Vector3 HalfExtents => Vector3.one * 0.5f;
-		public Bounds bounds
+		public virtual Bounds bounds
 		{
 			get
 			{
@@ -52,6 +53,16 @@ namespace UnityEngine
 	{
 		public float radius = 0.5f;
 		internal override Vector3 HalfExtents => Vector3.one * radius;
+		public override Bounds bounds
+		{
+			get
+			{
+				var s = transform.lossyScale;
+				var r = Vector3.one * radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
+				var c = transform.TransformPoint(center);
+				return new Bounds { min = c - r, max = c + r };
+			}
+		}
 	}
 
 	public class Rigidbody : Component
@@ -114,7 +125,7 @@ namespace UnityEngine
 					foreach (var other in all.Where(c => !c.isTrigger && c.attachedRigidbody != rb))
 					{
 						Bounds a = own.bounds, b = other.bounds;
-						if (!a.Intersects(b, 0) || a.center.y < b.max.y - 0.15f) continue;
+						if (!a.Intersects(b, -0.01f, 0) || a.center.y < b.max.y - 0.15f) continue;
 						var p = rb.transform.position;
 						rb.transform.position = new Vector3(p.x, p.y + b.max.y - a.min.y, p.z);
 						if (rb.velocity.y < 0) rb.velocity = new Vector3(rb.velocity.x, 0, rb.velocity.z);
@@ -130,7 +141,8 @@ namespace UnityEngine
 					if (!seen.Add(key)) continue;
 					bool trigger = a.isTrigger || b.isTrigger;
 					var set = trigger ? triggerPairs : contactPairs;
-					if (!a.Live || !b.Live || !a.bounds.Intersects(b.bounds)) { set.Remove(key); continue; }
+					float eps = trigger ? -0.001f : 0.001f;
+					if (!a.Live || !b.Live || !a.bounds.Intersects(b.bounds, eps, eps)) { set.Remove(key); continue; }
 					if (!set.Add(key)) continue;
 					if (trigger)
 					{

@@ -1,0 +1,81 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>
+/// Does the engine's part of starting the game: sets the screen and paths, registers the play scenes,
+/// opens the loading screen for a level, presses its start button and runs the loop until the level
+/// is finished or a ball has died and the level restarted. Usage: [level] [held keys...]
+/// </summary>
+public static class Program
+{
+	public static int Main(string[] args)
+	{
+		string level = args.FirstOrDefault(a => a.StartsWith("level")) ?? "level1";
+		var keys = args.Where(a => !a.StartsWith("level")).Select(a => Enum.Parse<KeyCode>(a, true)).ToArray();
+
+		Screen.width = 1280; Screen.height = 720;
+		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "example-player", Guid.NewGuid().ToString("N"));
+		Engine.Reset();
+		Scenes.Register();
+		foreach (var key in keys) Input.SetKey(key, true);
+
+		Console.WriteLine($"playing {level}" + (keys.Length > 0 ? " holding " + string.Join(", ", keys) : ""));
+		var outcome = Play(level, 240, second => Console.WriteLine(Describe(second, level)));
+		Console.WriteLine(outcome);
+		return Engine.errors.Count == 0 ? 0 : 1;
+	}
+
+	/// <summary>Starts the level from its loading screen and runs it; tells the outcome from the game's own state.</summary>
+	public static string Play(string level, float maxSeconds, Action<int> everySecond = null)
+	{
+		PlayerPrefs.SetString("currentLevel", level);
+		PlayerPrefs.SetString("loadingType", "start");
+		Engine.LoadScene("EmptyScene");
+		Engine.Run(0.1f);
+		Click(new Vector3(Screen.width / 2f, Screen.height / 6f * 0.35f, 0));
+
+		int loads = LoadCount();
+		string death = null;
+		for (int frame = 1; frame <= maxSeconds / Engine.FixedStep; frame++)
+		{
+			Engine.Frame();
+			if (frame % 50 == 0) everySecond?.Invoke(frame / 50);
+			if (death == null && LoadLevel.orbs.left && LoadLevel.orbs.right)
+			{
+				var dead = new[] { LoadLevel.orbs.left, LoadLevel.orbs.right }.Select(b => b.GetComponent<Ball>()).FirstOrDefault(b => !b.alive);
+				if (dead != null) death = $"{(dead.gameObject == LoadLevel.orbs.left ? "left" : "right")} ball died: {dead.causeOfDeath}";
+			}
+			if (death != null && LoadCount() > loads)
+				return death + "; the level restarted through EmptyScene (loading type " + PlayerPrefs.GetString("loadingType") + ")";
+			if (Finish.Finished && EndScreen.endscreenStartCount)
+			{
+				Engine.Run(4);
+				int next = int.Parse(level.Replace("level", "")) + 1;
+				return $"finished {level}: {PlayerPrefs.GetInt(level + "_Orb")} orbs, {PlayerPrefs.GetInt(level + "_Star")} stars" +
+					$", level{next} unlocked: {PlayerPrefs.GetString("unlocklevel" + next)}; end screen shows {GameObject.Find("Orbs").GetComponent<TextMesh>().text} orbs";
+			}
+		}
+		return death ?? "no outcome within the time";
+	}
+
+	static int LoadCount() => Engine.log.Count(l => l == "[engine] scene loaded: EmptyScene");
+
+	static string Describe(int second, string level)
+	{
+		var tiles = GameObject.Find("tiles");
+		if (!tiles || !LoadLevel.orbs.left) return $"{second,3}s loading";
+		return $"{second,3}s rows of tiles: {tiles.transform.childCount / 6,3}  left ball {LoadLevel.orbs.left.transform.position}  right ball {LoadLevel.orbs.right.transform.position}  orbs {PlayerPrefs.GetInt("new" + level + "_Orb")}";
+	}
+
+	/// <summary>A mouse press and release at a screen point, one frame each.</summary>
+	public static void Click(Vector3 screenPoint)
+	{
+		Input.mousePosition = screenPoint;
+		Input.SetMouseButton(0, true);
+		Engine.Frame();
+		Input.SetMouseButton(0, false);
+		Engine.Frame();
+	}
+}
