@@ -1,0 +1,35 @@
+using System.Linq;
+using UnityEngine;
+
+/// <summary>Starts levels through the example's play scenes, as the game itself joins them.</summary>
+public abstract class PlayHost : Host
+{
+	protected PlayHost() { Scenes.Register(); }
+
+	protected static Ball Left => LoadLevel.orbs.left.GetComponent<Ball>();
+	protected static Ball Right => LoadLevel.orbs.right.GetComponent<Ball>();
+
+	/// <summary>Opens the loading screen for the level, presses start and runs until the countdown has ended.</summary>
+	protected static void StartLevel(string level)
+	{
+		PlayerPrefs.SetString("currentLevel", level);
+		PlayerPrefs.SetString("loadingType", "start");
+		Engine.LoadScene("EmptyScene");
+		Engine.Run(0.1f);
+		Program.Click(new Vector3(Screen.width / 2f, Screen.height / 6f * 0.35f, 0));
+		Engine.RunUntil(() => GameplayManager.instance.countdownEnded, 10);
+	}
+
+	/// <summary>Clicks where the main camera sees the object.</summary>
+	protected static void Click(GameObject target) => Program.Click(Camera.main.WorldToScreenPoint(target.transform.position));
+
+	protected static void Press(params KeyCode[] keys)
+	{
+		foreach (var k in keys) Input.SetKey(k, true);
+		Engine.Frame();
+		foreach (var k in keys) Input.SetKey(k, false);
+		Engine.Frame();
+	}
+
+	protected static int SceneLoads(string name) => Engine.log.Count(l => l == "[engine] scene loaded: " + name);
+}
