@@ -17,8 +17,11 @@ public abstract class PlayHost : Host
 		Engine.LoadScene("EmptyScene");
 		Engine.Run(0.1f);
 		Program.Click(new Vector3(Screen.width / 2f, Screen.height / 6f * 0.35f, 0));
-		Engine.RunUntil(() => GameplayManager.instance.countdownEnded, 10);
+		Engine.RunUntil(() => Playing, 10);
 	}
+
+	/// <summary>A level's manager is live (not the destroyed one of the scene before) and its countdown is over.</summary>
+	protected static bool Playing => GameplayManager.instance && GameplayManager.instance.countdownEnded;
 
 	/// <summary>Clicks where the main camera sees the object.</summary>
 	protected static void Click(GameObject target) => Program.Click(Camera.main.WorldToScreenPoint(target.transform.position));
