@@ -117,7 +117,7 @@ public class LoadEditor : MonoBehaviour
 					
 					if(draggableObject == null){
 						foreach(item i in __items){
-							if(i.IconPos.Contains(hit_position)){
+							if(i.IconPos.Contains(new Vector2(hit_position.x,Screen.height-hit_position.y))){
 								draggableObject = i.createTile();
 								break;
 							}
@@ -163,10 +163,8 @@ public class LoadEditor : MonoBehaviour
 								// Exact Vector3 equality works because every stored position was
 								// rounded on x and z with y forced to 0 before placement.
 								if(t.Obj.transform.position == nVec){
-									// When the cell is occupied, the existing tile is kept and the
-									// dragged copy is destroyed; the occupant is still left out of
-									// ntiles.
-									draggableObject.destroy();
+									// The occupant of the cell is replaced by the dropped tile.
+									t.destroy();
 								}else{
 									ntiles.Add(t);
 								}

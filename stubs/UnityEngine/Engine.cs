@@ -28,6 +28,7 @@ namespace UnityEngine
 		/// <summary>Host call: forget every object, coroutine, input, time, scene builder and in-memory preference.</summary>
 		public static void Reset()
 		{
+			foreach (var go in objects.ToArray()) DestroyNow(go);
 			objects.Clear(); pendingAwake.Clear(); coroutines.Clear(); pendingDestroy.Clear(); pendingLoads.Clear();
 			scenes.Clear(); errors.Clear(); log.Clear(); Physics.Clear(); Resources.Clear(); Input.Reset(); GUI.Reset();
 			Time.time = Time.fixedTime = 0; Time.deltaTime = FixedStep; Time.timeScale = 1; fixedAccumulator = 0; frame = 0;
