@@ -101,6 +101,7 @@ public class Ball : MonoBehaviour {
 			PlayerPrefs.SetInt(deathBy+"Deaths", PlayerPrefs.GetInt(deathBy+"Deaths")+1);
 			
 			GameplayManager.PlayerDied(this, deathBy);
+			PlayerPrefs.SetString("lastDeath", deathBy);
 			StartCoroutine(Analytics.SendNewSession());
 		}
 	}

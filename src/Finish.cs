@@ -79,6 +79,7 @@ public class Finish : Tile {
 			
 			if(count == 0) {
 
+				PlayerPrefs.SetString("lastDeath", "finish");
 				StartCoroutine(Analytics.SendNewSession());
 
 				PauseMenu.allowPause = false;

@@ -6,18 +6,6 @@ using Xunit;
 /// <summary>Jobs inside a level: orbs and stars, power-ups, interactive tiles, enemies, death, checkpoints, finish, pause, share.</summary>
 public class GameplayTests : PlayHost
 {
-	const string Lanes = "0,0,1,1,1,0,0,1,1,1,0";
-
-	/// <summary>A level of the player's own under persistentDataPath (read before Resources): start rows, then the given rows.</summary>
-	void WriteLevel(string name, params string[] rowsFromStart)
-	{
-		var rows = Enumerable.Repeat(Lanes, 4).Concat(rowsFromStart).Concat(Enumerable.Repeat(Lanes, 14));
-		File.WriteAllText(Path.Combine(dataDir, name + ".txt"), string.Join("\n", rows.Reverse()));
-	}
-
-	static string Finish => "0,0,1,F,1,0,0,1,F,1,0";
-	static string Orbs => "0,0,1,1_orb,1,0,0,1,1_orb,1,0";
-
 	[Fact]
 	public void OrbsAndStarsAreCountedHiddenAndRemoved()
 	{
@@ -238,7 +226,7 @@ public class GameplayTests : PlayHost
 	[InlineData(50, 3)]
 	public void StarsAtTheFinishFollowTheOrbs(int orbs, int stars)
 	{
-		WriteLevel("level3", Lanes, Lanes, Finish);
+		WriteLevel("level3", Lanes, Lanes, FinishRow);
 		StartLevel("level3");
 		PlayerPrefs.SetInt("newlevel3_Orb", orbs);
 		Assert.True(Engine.RunUntil(() => PlayerPrefs.GetString("level3Finished") == "True", 10));
@@ -248,7 +236,7 @@ public class GameplayTests : PlayHost
 	[Fact]
 	public void ZoneGateLevelsUnlockTheNextZoneOnlyWithEnoughStars()
 	{
-		WriteLevel("level6", Lanes, Lanes, Finish);
+		WriteLevel("level6", Lanes, Lanes, FinishRow);
 		for (int i = 1; i <= 5; i++) PlayerPrefs.SetInt("level" + i + "_Star", 1);
 		StartLevel("level6");
 		Assert.True(Engine.RunUntil(() => PlayerPrefs.GetString("level6Finished") == "True", 10));
@@ -265,7 +253,7 @@ public class GameplayTests : PlayHost
 	[Fact]
 	public void TheEndScreenCountsOrbsAndPlayNextStartsTheNextLevel()
 	{
-		WriteLevel("level3", Orbs, Lanes, Orbs, Finish);
+		WriteLevel("level3", Orbs, Lanes, Orbs, FinishRow);
 		StartLevel("level3");
 		PlayerPrefs.SetInt("attemptDeaths_level3", 2);
 		Assert.True(Engine.RunUntil(() => EndScreen.endscreenStartCount, 15));
@@ -307,7 +295,7 @@ public class GameplayTests : PlayHost
 	[Fact]
 	public void ShareTakesAScreenshotAndSharesLevelAndOrbs()
 	{
-		WriteLevel("level3", Orbs, Lanes, Finish);
+		WriteLevel("level3", Orbs, Lanes, FinishRow);
 		StartLevel("level3");
 		Assert.True(Engine.RunUntil(() => EndScreen.endscreenStartCount, 15));
 		Engine.Run(3);

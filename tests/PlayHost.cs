@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 
@@ -5,6 +6,19 @@ using UnityEngine;
 public abstract class PlayHost : Host
 {
 	protected PlayHost() { Scenes.Register(); }
+
+	protected const string Lanes = "0,0,1,1,1,0,0,1,1,1,0";
+
+	/// <summary>A level of the player's own under persistentDataPath (read before Resources): start rows, then the given rows.</summary>
+	protected void WriteLevel(string name, params string[] rowsFromStart)
+	{
+		var rows = Enumerable.Repeat(Lanes, 4).Concat(rowsFromStart).Concat(Enumerable.Repeat(Lanes, 14));
+		File.WriteAllText(Path.Combine(dataDir, name + ".txt"), string.Join("\n", rows.Reverse()));
+	}
+
+	protected static string FinishRow => "0,0,1,F,1,0,0,1,F,1,0";
+	protected static string Orbs => "0,0,1,1_orb,1,0,0,1,1_orb,1,0";
+
 
 	protected static Ball Left => LoadLevel.orbs.left.GetComponent<Ball>();
 	protected static Ball Right => LoadLevel.orbs.right.GetComponent<Ball>();

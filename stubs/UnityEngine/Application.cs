@@ -61,7 +61,21 @@ namespace UnityEngine
 	/// <summary>Sends a real HTTP GET (honouring the HTTP proxy setting) and waits for the answer; text is "" on failure.</summary>
 	public class WWW : YieldInstruction
 	{
-		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+		static HttpClient client;
+		static string clientProxy;
+
+		/// <summary>A client for the current http_proxy setting (read on every request, so a host can change it).</summary>
+		static HttpClient Client()
+		{
+			string proxy = Environment.GetEnvironmentVariable("http_proxy") ?? Environment.GetEnvironmentVariable("HTTP_PROXY") ?? "";
+			if (client == null || proxy != clientProxy)
+			{
+				var handler = new HttpClientHandler { UseProxy = proxy != "", Proxy = proxy != "" ? new System.Net.WebProxy(proxy) : null };
+				client = new HttpClient(handler) { Timeout = TimeSpan.FromSeconds(10) };
+				clientProxy = proxy;
+			}
+			return client;
+		}
 		public string url { get; }
 		public string text { get; } = "";
 		public string error { get; }
@@ -69,7 +83,7 @@ namespace UnityEngine
 		public WWW(string url)
 		{
 			this.url = url;
-			try { text = client.GetStringAsync(url).GetAwaiter().GetResult(); }
+			try { text = Client().GetStringAsync(url).GetAwaiter().GetResult(); }
 			catch (Exception e) { error = e.Message; }
 			Engine.Print($"[www] GET {url} -> {(error ?? text.Length + " chars")}");
 		}
