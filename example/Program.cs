@@ -36,11 +36,20 @@ public static class Program
 		Engine.Run(0.1f);
 		Click(new Vector3(Screen.width / 2f, Screen.height / 6f * 0.35f, 0));
 
-		int loads = LoadCount();
+		int loads = LoadCount(), phase = LoadLevel.currentPhase, hits = 0;
 		string death = null;
 		for (int frame = 1; frame <= maxSeconds / Engine.FixedStep; frame++)
 		{
 			Engine.Frame();
+			if (Application.loadedLevelName == "Credits")
+				return $"the boss was hit {hits} times and destroyed; {level} finished and Credits loaded";
+			if (GameplayManager.instance && GameplayManager.instance.fightingEndboss && GameplayManager.instance.timeToActivateGun >= 25)
+			{
+				Console.WriteLine("gun charged: double tap to fire");
+				for (int tap = 0; tap < 2; tap++) Press(KeyCode.W, KeyCode.UpArrow);
+			}
+			if (LoadLevel.currentPhase > phase && death == null)
+				Console.WriteLine((phase = LoadLevel.currentPhase) <= 4 ? $"boss hit {++hits}: phase {phase} comes next" : "the last phase, with the finish, is appended");
 			if (frame % 50 == 0) everySecond?.Invoke(frame / 50);
 			if (death == null && LoadLevel.orbs.left && LoadLevel.orbs.right)
 			{
@@ -49,7 +58,7 @@ public static class Program
 			}
 			if (death != null && LoadCount() > loads)
 				return death + "; the level restarted through EmptyScene (loading type " + PlayerPrefs.GetString("loadingType") + ")";
-			if (Finish.Finished && EndScreen.endscreenStartCount)
+			if (Finish.Finished && EndScreen.endscreenStartCount && level != "level26")
 			{
 				Engine.Run(4);
 				int next = int.Parse(level.Replace("level", "")) + 1;
@@ -67,6 +76,15 @@ public static class Program
 		var tiles = GameObject.Find("tiles");
 		if (!tiles || !LoadLevel.orbs.left) return $"{second,3}s loading";
 		return $"{second,3}s rows of tiles: {tiles.transform.childCount / 6,3}  left ball {LoadLevel.orbs.left.transform.position}  right ball {LoadLevel.orbs.right.transform.position}  orbs {PlayerPrefs.GetInt("new" + level + "_Orb")}";
+	}
+
+	/// <summary>Keys pressed for one frame and released the next.</summary>
+	public static void Press(params KeyCode[] keys)
+	{
+		foreach (var k in keys) Input.SetKey(k, true);
+		Engine.Frame();
+		foreach (var k in keys) Input.SetKey(k, false);
+		Engine.Frame();
 	}
 
 	/// <summary>A mouse press and release at a screen point, one frame each.</summary>

@@ -10,6 +10,7 @@ public static class Scenes
 	{
 		Engine.RegisterScene("EmptyScene", BuildEmptyScene);
 		Engine.RegisterScene("MainScene", BuildMainScene);
+		Engine.RegisterScene("Credits", BuildCredits);
 	}
 
 	public static GameObject Make(string name, Transform parent = null, Vector3? localPosition = null)
@@ -130,10 +131,51 @@ public static class Scenes
 		fall.AddComponent<BoxCollider>().size = new Vector3(40, 1, 4000);
 		fall.AddComponent<DeathByFall>();
 
+		if (PlayerPrefs.GetString("currentLevel") == "level26") BuildBoss(gm);
+
 		var banner = Make("AchievementBanner", camera.transform, new Vector3(0, 1, 3));
 		var achievements = banner.AddComponent<Achievements>();
 		achievements.leftFrame = Shown("LeftFrame", banner.transform).transform;
 		achievements.rightFrame = Shown("RightFrame", banner.transform).transform;
 		achievements.Achievement = Shown("Achievement", banner.transform);
+	}
+
+	/// <summary>The boss fight's scene objects: the boss with its model, its path points and the player's gun, all over the gap between the lanes.</summary>
+	static void BuildBoss(GameplayManager gm)
+	{
+		var boss = Make("Endboss", null, new Vector3(0.5f, 1.5f, 14));
+		boss.tag = "Endboss";
+		var body = boss.AddComponent<BoxCollider>();
+		body.isTrigger = true;
+		body.size = new Vector3(6, 2, 2);
+		var model = Shown("Endboss_model", boss.transform);
+		model.AddComponent<AudioSource>();
+		model.AddComponent<Animation>().clips = new[] { "laserToMine", "mineToStomp", "stompToLaser", "shootLaser", "dropMine", "stompTile" };
+		Make("Endboss_Gun", Make("Endboss_rotate", model.transform).transform);
+		var endboss = boss.AddComponent<Endboss>();
+		GameObject Point(string name, float x, float y, float z)
+		{
+			var point = Make(name, null, new Vector3(x, y, z));
+			point.AddComponent<EndbossMovingPoints>();
+			return point;
+		}
+		endboss.pointA1 = Point("pointA1", 0, 1.5f, 12); endboss.pointB1 = Point("pointB1", 1, 1.5f, 12);
+		endboss.pointA2 = Point("pointA2", 0, 1.5f, 11); endboss.pointB2 = Point("pointB2", 1, 1.5f, 11);
+		endboss.pointA3 = Point("pointA3", 0, 1.5f, 10); endboss.pointB3 = Point("pointB3", 1, 1.5f, 10);
+		endboss.pointA4 = Point("pointA4", 0, 1.5f, 9); endboss.pointB4 = Point("pointB4", 1, 1.5f, 9);
+		endboss.idlePoint = Point("idlePoint", 0.5f, 2.5f, 14);
+		gm.gun = Shown("Gun", null, new Vector3(0.5f, 1, 1));
+		gm.gun.AddComponent<EndbossMovingPoints>();
+	}
+
+	static void BuildCredits()
+	{
+		var camera = Make("Main Camera", null, new Vector3(0, 0, -10));
+		camera.tag = "MainCamera";
+		camera.AddComponent<Camera>();
+		var title = Shown("Title");
+		Shown("Fade", title.transform);
+		title.AddComponent<Credits>().creditsRoll = Make("CreditsRoll");
+		Button("BackButton", null, new Vector3(3, 2, 0));
 	}
 }

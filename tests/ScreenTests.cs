@@ -389,7 +389,7 @@ public class ScreenTests : PlayHost
 		var cam = MainCamera(new Vector3(0.5f, 7.2f, 5), new Vector3(90, 0, 0));
 		cam.AddComponent<LoadEditor>().guiskin = new GUISkin();
 		Engine.Frame();
-		Assert.Equal(8, GameObject.FindGameObjectsWithTag("Untagged").Count(o => o.name == "Start(Clone)"));
+		Assert.Equal(8, GameObject.FindGameObjectsWithTag("Tile").Count(o => o.name == "Start(Clone)"));
 
 		var cell = new Vector3(3, 0, 5);
 		Drag(Icon(0, 1), ScreenAt(cell) + new Vector3(0, 1, 0), ScreenAt(cell));

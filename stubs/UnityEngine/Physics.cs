@@ -120,29 +120,30 @@ namespace UnityEngine
 			var bodies = Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Rigidbody>()).Where(r => !r.destroyed).ToArray();
 			foreach (var rb in bodies) rb.Integrate(dt);
 			var all = Colliders();
+			var owner = all.ToDictionary(c => c, c => c.attachedRigidbody);
+			var box = all.ToDictionary(c => c, c => c.bounds);
 			foreach (var rb in bodies.Where(r => !r.isKinematic && !r.destroyed))
-				foreach (var own in all.Where(c => !c.isTrigger && c.attachedRigidbody == rb))
-					foreach (var other in all.Where(c => !c.isTrigger && c.attachedRigidbody != rb))
+				foreach (var own in all.Where(c => !c.isTrigger && ReferenceEquals(owner[c], rb)))
+					foreach (var other in all.Where(c => !c.isTrigger && !ReferenceEquals(owner[c], rb)))
 					{
-						Bounds a = own.bounds, b = other.bounds;
+						Bounds a = own.bounds, b = box[other];
 						if (!a.Intersects(b, -0.01f, 0) || a.center.y < b.max.y - 0.15f) continue;
 						var p = rb.transform.position;
 						rb.transform.position = new Vector3(p.x, p.y + b.max.y - a.min.y, p.z);
 						if (rb.velocity.y < 0) rb.velocity = new Vector3(rb.velocity.x, 0, rb.velocity.z);
 					}
-			all = Colliders();
-			var moving = all.Where(c => c.attachedRigidbody != null).ToArray();
+			foreach (var c in all) if (owner[c] != null) box[c] = c.bounds;
 			var seen = new HashSet<(Collider, Collider)>();
-			foreach (var a in moving)
+			foreach (var a in all.Where(c => owner[c] != null).ToArray())
 				foreach (var b in all)
 				{
-					if (a == b || a.attachedRigidbody == b.attachedRigidbody) continue;
+					if (ReferenceEquals(a, b) || ReferenceEquals(owner[a], owner[b])) continue;
 					var key = a.GetHashCode() < b.GetHashCode() ? (a, b) : (b, a);
 					if (!seen.Add(key)) continue;
 					bool trigger = a.isTrigger || b.isTrigger;
 					var set = trigger ? triggerPairs : contactPairs;
 					float eps = trigger ? -0.001f : 0.001f;
-					if (!a.Live || !b.Live || !a.bounds.Intersects(b.bounds, eps, eps)) { set.Remove(key); continue; }
+					if (!a.Live || !b.Live || !box[a].Intersects(box[b], eps, eps)) { set.Remove(key); continue; }
 					if (!set.Add(key)) continue;
 					if (trigger)
 					{
