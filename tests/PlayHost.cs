@@ -48,5 +48,17 @@ public abstract class PlayHost : Host
 		Engine.Frame();
 	}
 
+	/// <summary>A mouse press at one screen point, a move to another and the release, a frame each.</summary>
+	protected static void MouseDrag(Vector3 from, Vector3 to)
+	{
+		Input.mousePosition = from;
+		Input.SetMouseButton(0, true);
+		Engine.Frame();
+		Input.mousePosition = to;
+		Engine.Frame();
+		Input.SetMouseButton(0, false);
+		Engine.Frame();
+	}
+
 	protected static int SceneLoads(string name) => Engine.log.Count(l => l == "[engine] scene loaded: " + name);
 }

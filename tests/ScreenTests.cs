@@ -536,16 +536,7 @@ public class ScreenTests : PlayHost
 		Assert.Equal(-925 + 61.6f, Offset.mouseY, 3);
 		Assert.True(offset.ArrowUp.renderer.enabled);
 
-		for (int drag = 0; drag < 2; drag++)
-		{
-			Input.mousePosition = new Vector3(600, 100, 0);
-			Input.SetMouseButton(0, true);
-			Engine.Frame();
-			Input.mousePosition = new Vector3(600, 700, 0);
-			Engine.Frame();
-			Input.SetMouseButton(0, false);
-			Engine.Frame();
-		}
+		for (int drag = 0; drag < 2; drag++) MouseDrag(new Vector3(600, 100, 0), new Vector3(600, 700, 0));
 		Assert.Equal(0, Offset.mouseY);
 		Assert.False(offset.ArrowDown.renderer.enabled);
 		Assert.Equal(new Vector2(0, 0), page.renderer.material.offsets["_MainTex"]);

@@ -102,13 +102,7 @@ public class WebTests : PlayHost
 		Engine.Frame();
 		Assert.False(up.renderer.enabled);
 
-		Input.mousePosition = new Vector3(600, 100, 0);
-		Input.SetMouseButton(0, true);
-		Engine.Frame();
-		Input.mousePosition = new Vector3(600, 500, 0);
-		Engine.Frame();
-		Input.SetMouseButton(0, false);
-		Engine.Frame();
+		MouseDrag(new Vector3(600, 100, 0), new Vector3(600, 500, 0));
 		Assert.Equal(5 * 80 - 190, list.mouseY);
 		Assert.True(up.renderer.enabled);
 		Assert.False(down.renderer.enabled);
