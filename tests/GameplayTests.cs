@@ -273,6 +273,12 @@ public class GameplayTests : PlayHost
 	public void PauseStopsTimeAndItsButtonsResumeOrRetry()
 	{
 		StartLevel("level1");
+		Engine.ApplicationPause(true);
+		Assert.True(PauseMenu.pauseMenuMid);
+		Engine.Run(0.2f);
+		Click(GameObject.Find("resumeGame"));
+		Assert.True(Engine.RunUntil(() => Playing, 6));
+
 		var pause = GameplayManager.instance.PauseButton;
 		Click(pause);
 		Assert.True(PauseMenu.pauseMenuMid);
