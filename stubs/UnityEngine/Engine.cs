@@ -284,8 +284,6 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; } = Engine.FixedStep;
 		public static float time { get; internal set; }
 		public static float fixedTime { get; internal set; }
-		public static float fixedDeltaTime => Engine.FixedStep;
 		public static float timeScale { get; set; } = 1;
-		public static int frameCount => Engine.frame;
 	}
 }

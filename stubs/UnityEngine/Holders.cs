@@ -13,7 +13,6 @@ namespace UnityEngine
 		public readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
 		public readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
 		public void SetColor(string property, Color c) { if (property == "_Color") color = c; else colors[property] = c; }
-		public Color GetColor(string property) => property == "_Color" ? color : colors.TryGetValue(property, out var c) ? c : default;
 		public void SetTextureOffset(string property, Vector2 offset) => offsets[property] = offset;
 		internal Material Clone()
 		{
@@ -39,7 +38,6 @@ namespace UnityEngine
 			}
 		}
 	}
-	public class MeshRenderer : Renderer { }
 
 	public class LineRenderer : Renderer
 	{
@@ -63,7 +61,7 @@ namespace UnityEngine
 
 	public class TextMesh : Component { public string text = ""; }
 	public class Light : Behaviour { public float intensity = 1; public Color color = Color.white; }
-	public class GUITexture : Behaviour { public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f); public Texture texture; }
+	public class GUITexture : Behaviour { public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f); }
 
 	public class ParticleAnimator : Component
 	{
@@ -75,10 +73,8 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1;
 		public bool loop;
-		public bool playOnAwake;
 		public bool isPlaying { get; private set; }
-		public int playCount;
-		public void Play() { isPlaying = true; playCount++; }
+		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
 	}
 
@@ -94,7 +90,6 @@ namespace UnityEngine
 		public float[] lengths = new float[0];
 		Dictionary<string, AnimationState> states;
 		public string lastPlayed;
-		public int playCount;
 		public AnimationState this[string name]
 		{
 			get
@@ -103,7 +98,7 @@ namespace UnityEngine
 				return states.TryGetValue(name, out var s) ? s : null;
 			}
 		}
-		public bool Play(string name) { lastPlayed = name; playCount++; return this[name] != null; }
+		public bool Play(string name) { lastPlayed = name; return this[name] != null; }
 	}
 
 	public class Camera : Behaviour
@@ -137,7 +132,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) => Engine.Print("" + message);
-		public static void LogError(object message) => Engine.Print("ERROR " + message);
 	}
 
 	public static class SystemInfo

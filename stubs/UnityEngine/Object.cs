@@ -54,7 +54,6 @@ namespace UnityEngine
 		}
 
 		public bool activeInHierarchy => activeSelf && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-		public bool active { get => activeInHierarchy; set => activeSelf = value; }
 
 		/// <summary>Host call: what a scene file would hold. Awake follows when the object is in the scene and active.</summary>
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
@@ -94,7 +93,6 @@ namespace UnityEngine
 			activeSelf = state;
 			foreach (var child in transform.children.ToArray()) child.gameObject.SetActiveRecursively(state);
 		}
-		public void SetActive(bool state) => activeSelf = state;
 
 		public static GameObject Find(string name)
 		{

@@ -87,7 +87,6 @@ namespace UnityEngine
 	{
 		public GameObject gameObject { get; internal set; }
 		public Collider collider { get; internal set; }
-		public Transform transform => gameObject.transform;
 	}
 
 	public struct Ray
@@ -102,7 +101,6 @@ namespace UnityEngine
 		public Collider collider { get; internal set; }
 		public Vector3 point { get; internal set; }
 		public float distance { get; internal set; }
-		public Transform transform => collider?.transform;
 	}
 
 	public static class Physics
