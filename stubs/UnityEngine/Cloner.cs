@@ -29,22 +29,17 @@ namespace UnityEngine
 			return map[original];
 		}
 
-		static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map)
+		static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map, Transform parent = null)
 		{
 			var go = new GameObject(src.name) { tag = src.tag, activeSelf = src.activeSelf };
 			map[src] = go; map[src.transform] = go.transform;
+			go.transform.parent = parent;
 			go.transform.localPosition = src.transform.localPosition;
 			go.transform.localRotation = src.transform.localRotation;
 			go.transform.localScale = src.transform.localScale;
 			foreach (var c in src.components)
 				if (!(c is Transform) && !c.destroyed) map[c] = go.AddComponent(c.GetType());
-			foreach (var child in src.transform.children)
-				CopyTree(child.gameObject, map).transform.parent = go.transform;
-			foreach (var child in go.transform.children.ToArray())
-			{
-				var s = src.transform.children[go.transform.children.IndexOf(child)];
-				child.localPosition = s.localPosition; child.localRotation = s.localRotation; child.localScale = s.localScale;
-			}
+			foreach (var child in src.transform.children) CopyTree(child.gameObject, map, go.transform);
 			return go;
 		}
 

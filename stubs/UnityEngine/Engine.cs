@@ -38,7 +38,7 @@ namespace UnityEngine
 		public static void RegisterScene(string name, Action build) => scenes[name] = build;
 
 		/// <summary>Host call: loads a scene at once, as the engine does on launch.</summary>
-		public static void LoadScene(string name) { pendingLoads.Add((name, false, new AsyncOperation())); ProcessLoads(); }
+		public static void LoadScene(string name) { QueueLoad(name, false); ProcessLoads(); }
 
 		public static void Print(string line)
 		{
@@ -67,7 +67,6 @@ namespace UnityEngine
 		public static void Frame(float dt = FixedStep)
 		{
 			frame++;
-			Input.BeginFrame();
 			AwakePending();
 			foreach (var b in Live(false)) if (!b.started) { b.started = true; Messages.Send(b, "Start"); }
 
@@ -95,7 +94,7 @@ namespace UnityEngine
 
 		static IEnumerable<MonoBehaviour> Live(bool startedOnly) =>
 			objects.ToArray().Where(o => o.activeInHierarchy).SelectMany(o => o.components.ToArray()).OfType<MonoBehaviour>()
-				.Where(b => !b.destroyed && b.enabled && (!startedOnly || b.started) && b.gameObject.activeInHierarchy).ToArray();
+				.Where(b => !b.destroyed && b.enabled && (!startedOnly || b.started)).ToArray();
 
 		internal static void AwakePending()
 		{

@@ -30,7 +30,6 @@ namespace UnityEngine
 		static void Set(object k, bool down) { if (down) held.Add(k); else held.Remove(k); }
 
 		internal static void Reset() { held.Clear(); before.Clear(); axes.Clear(); touches.Clear(); mousePosition = acceleration = Vector3.zero; }
-		internal static void BeginFrame() { }
 		internal static void EndFrame() { before.Clear(); before.UnionWith(held); }
 
 		static bool Down(object k) => held.Contains(k) && !before.Contains(k);

@@ -26,11 +26,7 @@ namespace UnityEngine
 			if (go != null) go.transform.root.gameObject.keepOnLoad = true;
 		}
 		public static Object Instantiate(Object original) => Cloner.Instantiate(original);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			var copy = Cloner.Instantiate(original, position, rotation);
-			return copy;
-		}
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Instantiate(original, position, rotation);
 		public override string ToString() => name;
 	}
 

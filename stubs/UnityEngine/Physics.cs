@@ -52,7 +52,6 @@ namespace UnityEngine
 	public class SphereCollider : Collider
 	{
 		public float radius = 0.5f;
-		internal override Vector3 HalfExtents => Vector3.one * radius;
 		public override Bounds bounds
 		{
 			get
