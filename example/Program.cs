@@ -30,11 +30,7 @@ public static class Program
 	/// <summary>Starts the level from its loading screen and runs it; tells the outcome from the game's own state.</summary>
 	public static string Play(string level, float maxSeconds, Action<int> everySecond = null)
 	{
-		PlayerPrefs.SetString("currentLevel", level);
-		PlayerPrefs.SetString("loadingType", "start");
-		Engine.LoadScene("EmptyScene");
-		Engine.Run(0.1f);
-		Click(new Vector3(Screen.width / 2f, Screen.height / 6f * 0.35f, 0));
+		OpenLevel(level);
 
 		int loads = LoadCount(), phase = LoadLevel.currentPhase, hits = 0;
 		string death = null;
@@ -77,6 +73,19 @@ public static class Program
 		if (!tiles || !LoadLevel.orbs.left) return $"{second,3}s loading";
 		return $"{second,3}s rows of tiles: {tiles.transform.childCount / 6,3}  left ball {LoadLevel.orbs.left.transform.position}  right ball {LoadLevel.orbs.right.transform.position}  orbs {PlayerPrefs.GetInt("new" + level + "_Orb")}";
 	}
+
+	/// <summary>Sets the level with loading type "start", opens its loading screen and presses the start button.</summary>
+	public static void OpenLevel(string level)
+	{
+		PlayerPrefs.SetString("currentLevel", level);
+		PlayerPrefs.SetString("loadingType", "start");
+		Engine.LoadScene("EmptyScene");
+		Engine.Run(0.1f);
+		PressStart();
+	}
+
+	/// <summary>Clicks the loading screen's start button (a third of the screen wide, near the bottom).</summary>
+	public static void PressStart() => Click(new Vector3(Screen.width / 2f, Screen.height / 6f * 0.35f, 0));
 
 	/// <summary>Keys pressed for one frame and released the next.</summary>
 	public static void Press(params KeyCode[] keys)

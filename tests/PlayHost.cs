@@ -26,11 +26,7 @@ public abstract class PlayHost : Host
 	/// <summary>Opens the loading screen for the level, presses start and runs until the countdown has ended.</summary>
 	protected static void StartLevel(string level)
 	{
-		PlayerPrefs.SetString("currentLevel", level);
-		PlayerPrefs.SetString("loadingType", "start");
-		Engine.LoadScene("EmptyScene");
-		Engine.Run(0.1f);
-		Program.Click(new Vector3(Screen.width / 2f, Screen.height / 6f * 0.35f, 0));
+		Program.OpenLevel(level);
 		Engine.RunUntil(() => Playing, 10);
 	}
 
@@ -40,13 +36,7 @@ public abstract class PlayHost : Host
 	/// <summary>Clicks where the main camera sees the object.</summary>
 	protected static void Click(GameObject target) => Program.Click(Camera.main.WorldToScreenPoint(target.transform.position));
 
-	protected static void Press(params KeyCode[] keys)
-	{
-		foreach (var k in keys) Input.SetKey(k, true);
-		Engine.Frame();
-		foreach (var k in keys) Input.SetKey(k, false);
-		Engine.Frame();
-	}
+	protected static void Press(params KeyCode[] keys) => Program.Press(keys);
 
 	/// <summary>A mouse press at one screen point, a move to another and the release, a frame each.</summary>
 	protected static void MouseDrag(Vector3 from, Vector3 to)

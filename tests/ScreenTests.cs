@@ -275,7 +275,7 @@ public class ScreenTests : PlayHost
 			Assert.False(GameplayManager.instance.clickedStart);
 			Program.Click(new Vector3(UnityEngine.Screen.width / 2f, buttonHeight * 0.45f, 0));
 		}
-		Program.Click(new Vector3(UnityEngine.Screen.width / 2f, buttonHeight * 0.35f, 0));
+		Program.PressStart();
 		Assert.True(GameplayManager.instance.clickedStart);
 		Assert.Equal(1, Time.timeScale);
 		Assert.True(Engine.RunUntil(() => Playing, 6));

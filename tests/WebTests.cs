@@ -52,7 +52,7 @@ public class WebTests : PlayHost
 		Assert.Equal("False", PlayerPrefs.GetString("checkpoint" + Week1));
 		Assert.Equal("EmptyScene", Application.loadedLevelName);
 		Engine.Run(0.1f);
-		Program.Click(new Vector3(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 6f * 0.35f, 0));
+		Program.PressStart();
 		Assert.True(Engine.RunUntil(() => PlayerPrefs.GetString(Week1 + "Finished") == "True", 30));
 		Assert.Equal(10, PlayerPrefs.GetInt("new" + Week1 + "_Orb"));
 		Assert.Empty(Engine.errors);
