@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -74,14 +75,28 @@ public static class Program
 		return $"{second,3}s rows of tiles: {tiles.transform.childCount / 6,3}  left ball {LoadLevel.orbs.left.transform.position}  right ball {LoadLevel.orbs.right.transform.position}  orbs {PlayerPrefs.GetInt("new" + level + "_Orb")}";
 	}
 
-	/// <summary>Sets the level with loading type "start", opens its loading screen and presses the start button.</summary>
+	/// <summary>Sets the level with loading type "start", opens its loading screen, taps through the story where it shows and presses the start button.</summary>
 	public static void OpenLevel(string level)
 	{
 		PlayerPrefs.SetString("currentLevel", level);
 		PlayerPrefs.SetString("loadingType", "start");
 		Engine.LoadScene("EmptyScene");
 		Engine.Run(0.1f);
+		TapThroughStory();
 		PressStart();
+	}
+
+	/// <summary>Taps Next while the loading screen shows a story slide, as a player does; tells the slides shown.</summary>
+	public static List<string> TapThroughStory()
+	{
+		var shown = new List<string>();
+		for (Texture slide; shown.Count < 10 && (slide = GUI.drawn.Select(d => d.texture).FirstOrDefault(t => t != null && t.name.StartsWith("StorySlide"))) != null; Engine.Frame())
+		{
+			Console.WriteLine($"story: {slide.name} shown, tapping Next");
+			shown.Add(slide.name);
+			Click(new Vector3(Screen.width / 2f, Screen.height / 6f * 0.45f, 0));
+		}
+		return shown;
 	}
 
 	/// <summary>Clicks the loading screen's start button (a third of the screen wide, near the bottom).</summary>

@@ -16,7 +16,7 @@ public class Checkpoint : MonoBehaviour {
 	}
 
 	public void CheckpointActivated () {		
-		if ((PlayerPrefs.GetString ("Checkpoint"+PlayerPrefs.GetString("currentLevel")+"Unlocked") == "False")) {
+		if ((PlayerPrefs.GetString ("Checkpoint"+PlayerPrefs.GetString("currentLevel")+"Unlocked") != "True")) {
 			audio.clip = clipActivated;
 			audio.Play();
 			CheckpointInfo = true;

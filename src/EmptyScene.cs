@@ -62,7 +62,7 @@ public class EmptyScene : MonoBehaviour
 		// Story slides run only when no checkpoint is stored for level 1 and loading type is
 		// "start"; count runs 1 to 5, and reaching 6 ends them.
 		string checkPoint = PlayerPrefs.GetString("checkpoint" + PlayerPrefs.GetString("currentLevel"));
-		if(checkPoint == "False" && PlayerPrefs.GetString("loadingType") == "start" && PlayerPrefs.GetString("currentLevel") == "level1" && count < 6)
+		if(checkPoint != "True" && PlayerPrefs.GetString("loadingType") == "start" && PlayerPrefs.GetString("currentLevel") == "level1" && count < 6)
 		{
 			GUI.DrawTexture(new Rect(0,0,Screen.width,Screen.height), blackTexture);
 			GUI.backgroundColor = new Color(0,0,0,0);

@@ -156,7 +156,7 @@ public class Finish : Tile {
 				// ZoneInfo is set only when a zone is newly unlocked.
 				if(PlayerPrefs.GetString("level6Finished") == "True" && PlayerPrefs.GetInt("Total_Stars") > 9 && !nextLevelDetermined) {
 
-					if(PlayerPrefs.GetString("unlocklevel7") == "False") { ZoneInfo = true; }
+					if(PlayerPrefs.GetString("unlocklevel7") != "True") { ZoneInfo = true; }
 
 					PlayerPrefs.SetString("unlocklevel7","True");
 					
@@ -166,7 +166,7 @@ public class Finish : Tile {
 				
 				if(PlayerPrefs.GetString("level12Finished") == "True" && PlayerPrefs.GetInt("Total_Stars") > 19 && !nextLevelDetermined) {
 
-					if(PlayerPrefs.GetString("unlocklevel13") == "False") { ZoneInfo = true; }					
+					if(PlayerPrefs.GetString("unlocklevel13") != "True") { ZoneInfo = true; }					
 
 					PlayerPrefs.SetString("unlocklevel13","True");
 					
@@ -176,7 +176,7 @@ public class Finish : Tile {
 				
 				if(PlayerPrefs.GetString("level18Finished") == "True" && PlayerPrefs.GetInt("Total_Stars") > 29 && !nextLevelDetermined) {
 
-					if(PlayerPrefs.GetString("unlocklevel19") == "False") { ZoneInfo = true; }					
+					if(PlayerPrefs.GetString("unlocklevel19") != "True") { ZoneInfo = true; }					
 
 					PlayerPrefs.SetString("unlocklevel19","True");
 					
@@ -186,7 +186,7 @@ public class Finish : Tile {
 				
 				if(PlayerPrefs.GetString("level24Finished") == "True" && PlayerPrefs.GetInt("Total_Stars") > 39 && !nextLevelDetermined) {
 
-					if(PlayerPrefs.GetString("unlocklevel25") == "False") { ZoneInfo = true; }		
+					if(PlayerPrefs.GetString("unlocklevel25") != "True") { ZoneInfo = true; }		
 
 					PlayerPrefs.SetString("unlocklevel25","True");
 					

@@ -648,7 +648,7 @@ public class GameplayManager : MonoBehaviour {
 		}
 		
 		// dieing turns the check into temporary
-		if(PlayerPrefs.GetString("tempCheckpoint" + PlayerPrefs.GetString("currentLevel")) == "False") 
+		if(PlayerPrefs.GetString("tempCheckpoint" + PlayerPrefs.GetString("currentLevel")) != "True") 
 		{
 			PlayerPrefs.SetInt("new" + PlayerPrefs.GetString("currentLevel") + "_Orb", PlayerPrefs.GetInt("oldCheckPoint" + PlayerPrefs.GetString("currentLevel") + "_Orb"));	
 		}
@@ -686,7 +686,7 @@ public class GameplayManager : MonoBehaviour {
 		
 		Time.timeScale = 1;
 		
-		if(PlayerPrefs.GetString("tempCheckpoint" + PlayerPrefs.GetString("currentLevel")) == "False") 
+		if(PlayerPrefs.GetString("tempCheckpoint" + PlayerPrefs.GetString("currentLevel")) != "True") 
 		{
 			PlayerPrefs.SetInt("new" + PlayerPrefs.GetString("currentLevel") + "_Orb", PlayerPrefs.GetInt("oldCheckPoint" + PlayerPrefs.GetString("currentLevel") + "_Orb"));	
 		}

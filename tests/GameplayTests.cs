@@ -191,15 +191,21 @@ public class GameplayTests : PlayHost
 	}
 
 	[Fact]
-	public void ATapAfterADeathRestartsAtOnce()
+	public void ATapAfterADeathRestartsAtOnceWithNoOrbs()
 	{
 		StartLevel("level1");
+		Assert.True(Engine.RunUntil(() => PlayerPrefs.GetInt("newlevel1_Orb") == 2, 5));
 		Left.PlayerDied("shot");
 		Engine.Run(0.1f);
 		Program.Click(new Vector3(100, 100, 0));
 		Engine.Run(0.1f);
 		Assert.Equal(2, SceneLoads("EmptyScene"));
+		Assert.True(Engine.RunUntil(() => Playing, 10));
+		Assert.Equal(0, PlayerPrefs.GetInt("newlevel1_Orb"));
 	}
+
+	/// <summary>The tile of the achievement banner's texture that the main scene shows.</summary>
+	static Vector2 Banner => GameObject.Find("AchievementBanner").GetComponent<Achievements>().Achievement.renderer.material.offsets["_MainTex"];
 
 	[Fact]
 	public void ACheckpointSavesItsOrbsAndARestartBeginsThere()
@@ -210,8 +216,10 @@ public class GameplayTests : PlayHost
 		Assert.True(orbs > 0);
 		Assert.Equal(orbs, PlayerPrefs.GetInt("newCheckPointlevel2_Orb"));
 		Assert.Equal(orbs, PlayerPrefs.GetInt("oldCheckPointlevel2_Orb"));
+		Assert.True(Engine.RunUntil(() => Banner.Equals(new Vector2(0.66f, 0.4f)), 1));
 
 		Engine.Run(2);
+		PlayerPrefs.SetInt("newlevel2_Orb", orbs + 4);
 		Left.PlayerDied("shot");
 		Assert.True(Engine.RunUntil(() => SceneLoads("EmptyScene") == 2 && Playing, 20));
 		Assert.InRange(Left.transform.position.z, 69, 72);
@@ -248,6 +256,7 @@ public class GameplayTests : PlayHost
 		PlayerPrefs.SetInt("newlevel6_Orb", 50);
 		Assert.True(Engine.RunUntil(() => PlayerPrefs.GetString("unlocklevel7") == "True", 10));
 		Assert.Equal(12, PlayerPrefs.GetInt("Total_Stars"));
+		Assert.True(Engine.RunUntil(() => Banner.Equals(new Vector2(0.66f, 0.6f)), 1));
 	}
 
 	[Fact]

@@ -260,7 +260,6 @@ public class ScreenTests : PlayHost
 	[Fact]
 	public void TheLoadingScreenShowsTheStoryOnAFreshLevel1ThenStarts()
 	{
-		PlayerPrefs.SetString("checkpointlevel1", "False");
 		PlayerPrefs.SetString("currentLevel", "level1");
 		PlayerPrefs.SetString("loadingType", "start");
 		Engine.LoadScene("EmptyScene");
@@ -269,12 +268,8 @@ public class ScreenTests : PlayHost
 		Assert.NotNull(GameObject.Find("GameplayManager"));
 		Engine.Run(0.1f);
 
-		float buttonHeight = UnityEngine.Screen.height / 6;
-		for (int slide = 1; slide <= 5; slide++)
-		{
-			Assert.False(GameplayManager.instance.clickedStart);
-			Program.Click(new Vector3(UnityEngine.Screen.width / 2f, buttonHeight * 0.45f, 0));
-		}
+		Assert.Equal(new[] { "StorySlide1", "StorySlide2", "StorySlide3", "StorySlide4", "StorySlide5" }, Program.TapThroughStory());
+		Assert.False(GameplayManager.instance.clickedStart);
 		Program.PressStart();
 		Assert.True(GameplayManager.instance.clickedStart);
 		Assert.Equal(1, Time.timeScale);
@@ -510,7 +505,7 @@ public class ScreenTests : PlayHost
 		for (int slide = 1; slide <= 5; slide++)
 		{
 			Engine.Frame();
-			Assert.Single(GUI.drawn);
+			Assert.Equal("StorySlide" + slide, GUI.drawn.Single().texture.name);
 			Program.Click(new Vector3(10, 10, 0));
 		}
 		Engine.Frame();
