@@ -190,6 +190,7 @@ public class EndScreen : MonoBehaviour
 
 						if(motw)
 						{
+							PlayerPrefs.SetInt("showMOTW", 1);
 							Application.LoadLevelAsync("menu");
 						}
 						else

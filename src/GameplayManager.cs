@@ -32,6 +32,7 @@ public class GameplayManager : MonoBehaviour {
 	// public so it can be accessed by AchievementManager
 	public static float TotalTimePlayed;
 	public static float TimePlayed; // is reset to 0 after end of level
+	private float playSecond; // scaled time toward the next whole second played
 	public static float TotalTimeCounter; // this counter never stops unless you activate an achievement that stops it
 	public static float TimeCounter; // this counter never stops unless you activate an achievement that stops it
 	public static bool CheckpointUsed;
@@ -167,6 +168,22 @@ public class GameplayManager : MonoBehaviour {
 		
 		if(Input.GetKey(KeyCode.B))
 			speed = 6.0f;
+		
+		// PLAY TIME: whole seconds of scaled time after the countdown, rolled into the stored totals
+		if(countdownEnded && !Finish.Finished && (playSecond += Time.deltaTime) >= 1.0f)
+		{
+			playSecond -= 1.0f;
+			TimePlayed++;
+			float seconds = PlayerPrefs.GetFloat("TotalSecondsPlayed") + 1;
+			int minutes = PlayerPrefs.GetInt("TotalMinutesPlayed") + (int)seconds / 60;
+			PlayerPrefs.SetFloat("TotalSecondsPlayed", seconds % 60);
+			PlayerPrefs.SetInt("TotalMinutesPlayed", minutes % 60);
+			PlayerPrefs.SetInt("TotalHoursPlayed", PlayerPrefs.GetInt("TotalHoursPlayed") + minutes / 60);
+		}
+		else if(Finish.Finished)
+		{
+			TimePlayed = 0;
+		}
 		
 		Ball leftBall = LoadLevel.orbs.left.GetComponent<Ball>();
 		Ball rightBall = LoadLevel.orbs.right.GetComponent<Ball>();

@@ -45,7 +45,7 @@ public class PauseMenu : MonoBehaviour {
 			if (Physics.Raycast (ray,out hit, 10000000))
 			{
 				// PauseButton only works once allowPause is set; the other buttons are matched by
-				// object name.
+				// object name, backMenu only while this menu is open (the end screen has one too).
 				if(hit.collider.gameObject == PauseButton && allowPause)
 				{	
 					pauseMenuMid = true;
@@ -111,7 +111,7 @@ public class PauseMenu : MonoBehaviour {
 					PlayerPrefs.SetString("checkpoint" + PlayerPrefs.GetString("currentLevel"), "True");
 					Application.LoadLevel("EmptyScene");
 				}
-				else if (hit.collider.gameObject.name == "backMenu")
+				else if (hit.collider.gameObject.name == "backMenu" && pauseMenuMid)
 				{
 					GameplayManager.CheckpointUsed = false;
 					SetCurrentOrbs();
@@ -131,6 +131,7 @@ public class PauseMenu : MonoBehaviour {
 					if(newmap)
 					{
 						PlayerPrefs.SetString(PlayerPrefs.GetString("currentLevel") + "Finished", "True");
+						PlayerPrefs.SetInt("showMOTW", 1);
 						Application.LoadLevelAsync("menu");
 						pauseMenuMid = false;
 					}

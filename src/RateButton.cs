@@ -21,6 +21,8 @@ public class RateButton : MonoBehaviour {
 			     		if (hit.collider.gameObject == gameObject)
 			     		{
 							Application.OpenURL(rateURLAndroid);
+							PlayerPrefs.SetInt("ratedGame", 1);
+							PlayerPrefs.Save();
 			     		}
 		     		}
 			}

@@ -26,7 +26,7 @@ public class ScreenTests : PlayHost
 
 	static readonly string[] menuButtons = { "PlayButton", "MotWButton", "StatisticsButton", "AchievementsButton", "HighscoresButton", "ElementsButton", "CreditsButton" };
 
-	static void BuildMenu()
+	internal static void BuildMenu()
 	{
 		MainCamera(new Vector3(0, 0, -10), Vector3.zero);
 		var menuObject = Scenes.Make("Menu");
@@ -46,13 +46,17 @@ public class ScreenTests : PlayHost
 	}
 
 	[Fact]
-	public void StartUpSignsInPlaysTheMovieLoadsTheMenuAndShowsTheRatingButton()
+	public void StartUpSignsInPlaysTheMovieLoadsTheMenuAndShowsTheRatingButtonUntilRated()
 	{
-		Engine.RegisterScene("Intro", () => Scenes.Make("Intro").AddComponent<IntroVideo>());
-		Engine.RegisterScene("menu", BuildMenu);
+		static void Launch()
+		{
+			Engine.RegisterScene("Intro", () => Scenes.Make("Intro").AddComponent<IntroVideo>());
+			Engine.RegisterScene("menu", BuildMenu);
+			Engine.LoadScene("Intro");
+			Engine.Run(0.1f);
+		}
 		PlayerPrefs.SetInt("timesOpened", 11);
-		Engine.LoadScene("Intro");
-		Engine.Run(0.1f);
+		Launch();
 
 		Assert.True(GPGSUnityPlugin.IsSignedIn());
 		Assert.Contains("[device] PlayFullScreenMovie Intro.m4v Hidden", Engine.log);
@@ -62,6 +66,11 @@ public class ScreenTests : PlayHost
 		Assert.NotNull(rate);
 		Click(rate);
 		Assert.Contains("[device] OpenURL market://details?id=com.renvivex.dualsurvivor", Engine.log);
+
+		Engine.Reset();
+		Launch();
+		Assert.Equal("menu", Application.loadedLevelName);
+		Assert.Null(GameObject.Find("RateButton"));
 	}
 
 	[Theory]

@@ -55,6 +55,24 @@ public class WebTests : PlayHost
 		Program.PressStart();
 		Assert.True(Engine.RunUntil(() => PlayerPrefs.GetString(Week1 + "Finished") == "True", 30));
 		Assert.Equal(10, PlayerPrefs.GetInt("new" + Week1 + "_Orb"));
+
+		// back from the end screen, then from the pause menu of a second run: the menu opens at the map tab
+		Engine.RegisterScene("menu", ScreenTests.BuildMenu);
+		Assert.True(Engine.RunUntil(() => EndScreen.endscreenStartCount, 15));
+		Engine.Run(4);
+		foreach (var back in new[] { "EndScreen/Panel/backMenu", "PauseMenu/backMenu" })
+		{
+			if (back.StartsWith("Pause"))
+			{
+				StartLevel(Week1);
+				Click(GameplayManager.instance.PauseButton);
+				Engine.Run(0.2f);
+			}
+			Click(GameObject.Find(back));
+			Engine.Run(3);
+			Assert.Equal("menu", Application.loadedLevelName);
+			Assert.InRange(GameObject.Find("Tabs").transform.position.x, -59.6f, -59.4f);
+		}
 		Assert.Empty(Engine.errors);
 	}
 
