@@ -77,6 +77,7 @@ public class MOTWTableRow : MonoBehaviour
 			// Starting normally writes "False", clearing any saved resume for this map.
 			string checkpointString = checkpoint ? "True" : "False";
 			PlayerPrefs.SetString("checkpoint" + mapName, checkpointString);
+			PlayerPrefs.SetInt("new" + mapName + "_Orb", checkpoint ? PlayerPrefs.GetInt("oldCheckPoint" + mapName + "_Orb") : 0);
 			
 			if(checkpoint)
 			{

@@ -14,7 +14,7 @@ public class WebTests : PlayHost
 
 	public WebTests() { Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + server.Port); }
 
-	/// <summary>The map-of-the-week page: the downloader, the table, the scroll list and a manager to load levels.</summary>
+	/// <summary>The map-of-the-week page: the downloader, the table, the rows' anchor, scroll arrows and background, and a manager to load levels.</summary>
 	static void BuildMapPage()
 	{
 		var cam = new GameObject("Main Camera") { tag = "MainCamera" };
@@ -25,6 +25,10 @@ public class WebTests : PlayHost
 		manager.AddComponent<GameplayManager>();
 		Scenes.Make("StartSpecialMap").AddComponent<StartSpecialMap>();
 		Scenes.Make("Table").AddComponent<MOTWTable>();
+		Scenes.Make("RowPosition");
+		Scenes.Make("MOTWArrowUp").AddComponent<Renderer>();
+		Scenes.Make("MOTWArrowDown").AddComponent<Renderer>();
+		Scenes.Make("MotW_bg", null, new Vector3(0, 0, 10)).AddComponent<BoxCollider>().size = new Vector3(30, 30, 1);
 	}
 
 	static GameObject Row(int i) => GameObject.FindGameObjectsWithTag("Untagged").Where(o => o.name == "MOTWTableRow(Clone)").ElementAt(i);
@@ -47,7 +51,9 @@ public class WebTests : PlayHost
 		Assert.Null(row.transform.Find("Checkpoint"));
 		Assert.NotNull(Row(1).transform.Find("Checkpoint"));
 
+		PlayerPrefs.SetInt("new" + Week1 + "_Orb", 46);
 		Click(row.transform.Find("Play").gameObject);
+		Assert.Equal(0, PlayerPrefs.GetInt("new" + Week1 + "_Orb"));
 		Assert.Equal(Week1, PlayerPrefs.GetString("currentLevel"));
 		Assert.Equal("False", PlayerPrefs.GetString("checkpoint" + Week1));
 		Assert.Equal("EmptyScene", Application.loadedLevelName);
@@ -73,6 +79,16 @@ public class WebTests : PlayHost
 			Assert.Equal("menu", Application.loadedLevelName);
 			Assert.InRange(GameObject.Find("Tabs").transform.position.x, -59.6f, -59.4f);
 		}
+
+		// the map page again: the second map's checkpoint row starts with the checkpoint's orbs
+		PlayerPrefs.SetInt("new" + Week2 + "_Orb", 46);
+		PlayerPrefs.SetInt("oldCheckPoint" + Week2 + "_Orb", 30);
+		Engine.RegisterScene("maps", BuildMapPage);
+		Engine.LoadScene("maps");
+		Engine.Run(2.5f);
+		Click(Row(1).transform.Find("Checkpoint").gameObject);
+		Assert.Equal(Week2, PlayerPrefs.GetString("currentLevel"));
+		Assert.Equal(30, PlayerPrefs.GetInt("new" + Week2 + "_Orb"));
 		Assert.Empty(Engine.errors);
 	}
 
@@ -105,26 +121,32 @@ public class WebTests : PlayHost
 	}
 
 	[Fact]
-	public void TheMapListScrollsWithinItsRows()
+	public void DragsScrollTheRowsAndStopAtTheListsEnds()
 	{
-		MOTWTable.mapCount = 5;
-		var cam = new GameObject("Main Camera") { tag = "MainCamera" };
-		cam.AddComponent<Camera>();
-		var list = Scenes.Make("RowPosition").AddComponent<RowPosition>();
-		var up = Scenes.Make("MOTWArrowUp");
-		up.AddComponent<Renderer>();
-		var down = Scenes.Make("MOTWArrowDown");
-		down.AddComponent<Renderer>();
-		var bg = Scenes.Make("MotW_bg", null, new Vector3(0, 0, 10));
-		bg.AddComponent<BoxCollider>().size = new Vector3(30, 30, 1);
-		Engine.Frame();
-		Assert.False(up.renderer.enabled);
+		// Three rows of 2 units at 40 px a unit make 240 px, of which 190 are in view: the list scrolls 50 px.
+		string maps = Path.Combine(dataDir, "maps");
+		Directory.CreateDirectory(maps);
+		foreach (var name in new[] { Week1, Week2, "week3_delta_cem_easy" }) File.WriteAllText(Path.Combine(maps, name + ".txt"), Lanes);
+		var threeMaps = new WebServices.Server(0, maps).Start();
+		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + threeMaps.Port);
+		BuildMapPage();
+		Engine.Run(2.5f);
+		threeMaps.Stop();
+		float[] RowsY() => Enumerable.Range(0, 3).Select(i => Row(i).transform.position.y).ToArray();
+		var start = RowsY();
+		var up = GameObject.Find("MOTWArrowUp").renderer;
+		var down = GameObject.Find("MOTWArrowDown").renderer;
+		Assert.False(up.enabled);
 
 		MouseDrag(new Vector3(600, 100, 0), new Vector3(600, 500, 0));
-		Assert.Equal(5 * 80 - 190, list.mouseY);
-		Assert.True(up.renderer.enabled);
-		Assert.False(down.renderer.enabled);
-		Assert.Equal(210 / 40f, list.transform.position.y, 3);
+		Assert.Equal(start.Select(y => y + 50 / 40f), RowsY());
+		Assert.True(up.enabled);
+		Assert.False(down.enabled);
+
+		MouseDrag(new Vector3(600, 500, 0), new Vector3(600, 0, 0));
+		Assert.Equal(start, RowsY());
+		Assert.False(up.enabled);
+		Assert.Empty(Engine.errors);
 	}
 
 	[Fact]
