@@ -144,8 +144,8 @@ public class LoadEditor : MonoBehaviour
 					
 					
 					if(draggableObject != null){
-						// current_position was last set during the drag with z = 7.2, so the drop
-						// point is projected at the same depth as the preview.
+						// The drop point is projected at the same depth as the preview, 7.2.
+						current_position.z = 7.2f;
 						Vector3 nVec = camera.ScreenToWorldPoint(current_position);
 						nVec.x = Mathf.Round(nVec.x);
 						nVec.z = Mathf.Round(nVec.z);

@@ -383,7 +383,12 @@ public class ScreenTests : PlayHost
 		Engine.Frame();
 	}
 
-	static Vector3 ScreenAt(Vector3 world) => Camera.main.WorldToScreenPoint(world);
+	/// <summary>Screen point over a world point with z 0, as a device reports a touch.</summary>
+	static Vector3 ScreenAt(Vector3 world)
+	{
+		var p = Camera.main.WorldToScreenPoint(world);
+		return new Vector3(p.x, p.y, 0);
+	}
 	/// <summary>Screen point of a palette icon: row, column of the two-wide palette (boxes of 100 with 4 between).</summary>
 	static Vector3 Icon(int row, int column) => new Vector3(54 + 104 * column, UnityEngine.Screen.height - (54 + 104 * row), 0);
 
