@@ -66,19 +66,18 @@ public class WebTests : PlayHost
 		Engine.RegisterScene("menu", ScreenTests.BuildMenu);
 		Assert.True(Engine.RunUntil(() => EndScreen.endscreenStartCount, 15));
 		Engine.Run(4);
-		foreach (var back in new[] { "EndScreen/Panel/backMenu", "PauseMenu/backMenu" })
+		static void BackOpensTheMapTab(string back)
 		{
-			if (back.StartsWith("Pause"))
-			{
-				StartLevel(Week1);
-				Click(GameplayManager.instance.PauseButton);
-				Engine.Run(0.2f);
-			}
 			Click(GameObject.Find(back));
 			Engine.Run(3);
 			Assert.Equal("menu", Application.loadedLevelName);
 			Assert.InRange(GameObject.Find("Tabs").transform.position.x, -59.6f, -59.4f);
 		}
+		BackOpensTheMapTab("EndScreen/Panel/backMenu");
+		StartLevel(Week1);
+		Click(GameplayManager.instance.PauseButton);
+		Engine.Run(0.2f);
+		BackOpensTheMapTab("PauseMenu/backMenu");
 
 		// the map page again: the second map's checkpoint row starts with the checkpoint's orbs
 		PlayerPrefs.SetInt("new" + Week2 + "_Orb", 46);
