@@ -87,9 +87,9 @@ public class Endboss : MonoBehaviour {
     {
         float hoverSpeed = 6 * Time.deltaTime;
         float hoverAmp = 0.8f;
-        // hoverSpeed already contains deltaTime, so the offset is scaled by deltaTime squared and
-        // stays very small; PingPong centred on half of 0.8 gives -0.4 to 0.4 before scaling.
-        float hoverOffset = (Mathf.PingPong(Time.time, hoverAmp) - (hoverAmp / 2)) * Time.deltaTime * hoverSpeed;
+        // PingPong centred on half of 0.8 gives -0.4 to 0.4 before scaling; hoverSpeed already
+        // contains deltaTime.
+        float hoverOffset = (Mathf.PingPong(Time.time, hoverAmp) - (hoverAmp / 2)) * hoverSpeed;
         transform.position = new Vector3(transform.position.x, transform.position.y + hoverOffset, transform.position.z);
 
         switch (currentState)
@@ -152,8 +152,7 @@ public class Endboss : MonoBehaviour {
             smokeEffect.transform.parent = transform;
 
             yield return new WaitForSeconds(2);
-            // Starts a second targeting chain beside the one that may still be running from the
-            // earlier cycle.
+            // The hit stopped the earlier cycle, so this is the only targeting chain.
             yield return StartCoroutine(StartTargeting());
         }
         else if (timesHit == 2)
@@ -251,10 +250,9 @@ public class Endboss : MonoBehaviour {
         int randomNumber = Random.Range(2, 6);
         int startSide = Random.Range(0, 2);
 
+        movingPoints.Clear();
         for (int i = 0; i < randomNumber; i++)
         {
-            // The list is never cleared, so every cycle appends to the earlier stops and later
-            // runs travel through all of them.
             movingPoints.Add((i % 2) == startSide ? pointA1 : pointB1);
         }
 

@@ -56,9 +56,8 @@ public class Flickering : MonoBehaviour {
         // Flickering starts at half the duration, for example after 2.5 s of a 5 s Speed power-up.
         if (TimeLeft < PowerupTime / 2 && PlayerPrefs.GetString("activepowerup") != string.Empty && GameplayManager.staticCountdownEnded) //if there is half a time left it starts to flicker.
         {
-            // At 2.x s left the step is 1/20 = 0.05 alpha per frame, at 1.x s it is 0.1; under one
-            // second Floor gives 0 and the step becomes infinite.
-            Flickerspeed = 1/(Mathf.Floor(TimeLeft)*10); //the amount of flickering gets faster
+            // At 2.x s left the step is 1/20 = 0.05 alpha per frame, at 1.x s and under it is 0.1.
+            Flickerspeed = 1/(Mathf.Clamp(Mathf.Floor(TimeLeft), 1, Mathf.Infinity)*10); //the amount of flickering gets faster
             
 
             if (flickerColor.a > 0.01f && Flicker)

@@ -252,11 +252,10 @@ public class GameplayManager : MonoBehaviour {
 		{
 			// Eases toward normal speed by closing part of the gap each frame. From 5.2 at 0.02 s
 			// per frame, 0.104 of the 2.6 gap goes the first step. It snaps when it drops below
-			// normal, which only ends a transition coming down from speed.
+			// normal: coming up from slow that is at once; coming down from speed it only
+			// approaches normal until a death or the finish slows it below.
 			float diff = speed - normalSpeed;
 			
-			// Coming up from slow, speed never goes below normal, so the ease approaches it
-			// without ending the transition.
 			speed -= (diff * Time.deltaTime * 2.0f); // ease out
 			
 			if(speed < normalSpeed)
@@ -419,10 +418,10 @@ public class GameplayManager : MonoBehaviour {
 		
 		if(endscreenRestart)
 		{
-			endscreenRestart = false;
-			// A restart from the end screen is started here through the instance and its flag is
-			// cleared first, so it runs once.
+			// A restart from the end screen is started here through the instance; its flag is
+			// cleared after RestartLevel has read it, so it runs once and skips the slowdown.
 			instance.StartCoroutine("RestartLevel");
+			endscreenRestart = false;
 		}
 		
 	}
@@ -550,7 +549,7 @@ public class GameplayManager : MonoBehaviour {
 	{
 		// Stops the boss's running coroutines so a new hit reaction replaces the old one.
 		Endboss.instance.StopAllCoroutines();
-		StartCoroutine(Endboss.instance.StartHit());
+		Endboss.instance.StartCoroutine(Endboss.instance.StartHit());
 	}
 	
 	/// <summary>
@@ -605,6 +604,7 @@ public class GameplayManager : MonoBehaviour {
 		audio.Play();
 		
 		// show that we are ready for targeting!
+		Destroy(chargedEffect);
 		var particle = Resources.Load("Particles/LaserCharged");
 		chargedEffect = (GameObject)Instantiate(particle);
 		Vector3 position = gun.transform.position;
@@ -756,7 +756,7 @@ public class GameplayManager : MonoBehaviour {
 		{	
 			countdownNumber = "3";
 		}
-		else if(countdownTimer > 0.0f && startCountdown && Application.loadedLevelName == "EmptyScene") // and does not activate at the first level (MainScene)
+		else if(countdownTimer == 0.0f && startCountdown && Application.loadedLevelName == "EmptyScene") // and does not activate at the first level (MainScene)
 		{
 			AudioClip clip = Resources.Load("SoundEffects/321GO") as AudioClip;
 			audio.clip = clip;

@@ -100,7 +100,7 @@ public class HUD : MonoBehaviour {
 		}
 		
 		// this is the gradient that shows the powerups ingame cooldown
-		if(GameplayManager.timeToDeactivate > 0.0f) // normal powerup countdown
+		if(GameplayManager.timeToDeactivate > 0.0f && !Finish.Finished && !PauseMenu.pauseMenuMid) // normal powerup countdown
 		{ 
 			if(PlayerPrefs.GetString("activepowerup") == "Speed")
 			{

@@ -151,6 +151,7 @@ public class LoadLevel : MonoBehaviour
         {
             streamReader = File.OpenText(Application.persistentDataPath + "/" + PlayerPrefs.GetString("currentLevel") + ".txt");
             tileString = streamReader.ReadToEnd();
+            streamReader.Close();
         }
         else
         {
@@ -553,7 +554,7 @@ public class LoadLevel : MonoBehaviour
             float newFOVRight = Camera.mainCamera.fieldOfView - (10f * Time.deltaTime);
             Camera.mainCamera.fieldOfView = Mathf.Clamp(newFOVRight, 55f, 100f);
 
-            if (Input.GetMouseButtonDown(0) || Input.GetKey(KeyCode.Space))
+            if (Input.GetMouseButtonDown(0) || Input.GetKeyDown(KeyCode.Space))
             {
                 PlayerPrefs.SetString("loadingType", "restart");
                 StartCoroutine(GameplayManager.instance.LoadingProgress());
@@ -565,7 +566,7 @@ public class LoadLevel : MonoBehaviour
             float newFOVLeft = Camera.mainCamera.fieldOfView - (10f * Time.deltaTime);
             Camera.mainCamera.fieldOfView = Mathf.Clamp(newFOVLeft, 55f, 100f);
 
-            if (Input.GetMouseButtonDown(0) || Input.GetKey(KeyCode.Space))
+            if (Input.GetMouseButtonDown(0) || Input.GetKeyDown(KeyCode.Space))
             {
                 PlayerPrefs.SetString("loadingType", "restart");
                 StartCoroutine(GameplayManager.instance.LoadingProgress());
@@ -996,6 +997,7 @@ public class LoadLevel : MonoBehaviour
             {
                 streamReader = File.OpenText(Application.persistentDataPath + "/" + PlayerPrefs.GetString("currentLevel") + "-phase" + currentPhase + ".txt");
                 tileString = streamReader.ReadToEnd();
+                streamReader.Close();
             }
             else
             {
@@ -1099,7 +1101,7 @@ public class LoadLevel : MonoBehaviour
                         tileController = Instantiate(Resources.Load("Tiles/Lamp1")) as GameObject;
                         if(tilePart.Length > 1)
                         {
-                            tileController.transform.rotation = new Quaternion(0f, float.Parse(tilePart[1]), 0f, 0f);
+                            tileController.transform.rotation = Quaternion.Euler(0f, float.Parse(tilePart[1]), 0f);
                         }
                         if(tilePart.Length > 2)
                         {
@@ -1237,7 +1239,7 @@ public class LoadLevel : MonoBehaviour
                         tileController = Instantiate(Resources.Load("Tiles/Cube" + tilePart[0])) as GameObject;
                         if(tilePart.Length > 1)
                         {
-                            tileController.transform.rotation = new Quaternion(0f, float.Parse(tilePart[1]), 0f, 0f);
+                            tileController.transform.rotation = Quaternion.Euler(0f, float.Parse(tilePart[1]), 0f);
                         }
                     }
                     else if(tilePart[0] == "15")
@@ -1245,7 +1247,7 @@ public class LoadLevel : MonoBehaviour
                         tileController = Instantiate(Resources.Load("Tiles/Cube" + tilePart[0])) as GameObject;
                         if(tilePart.Length > 1)
                         {
-                            tileController.transform.rotation = new Quaternion(0f, float.Parse(tilePart[1]), 0f, 0f);
+                            tileController.transform.rotation = Quaternion.Euler(0f, float.Parse(tilePart[1]), 0f);
                         }
                     }
                     else if(tilePart[0] == "19")
@@ -1396,7 +1398,7 @@ public class LoadLevel : MonoBehaviour
                                 {
                                     // The AL1 keyword reads the following part as its rotation
                                     // value.
-                                    powerup.transform.rotation = new Quaternion(0f, float.Parse(tilePart[k+1]), 0f, 0f);
+                                    powerup.transform.rotation = Quaternion.Euler(0f, float.Parse(tilePart[k+1]), 0f);
                                 }
                                 break;
                             }

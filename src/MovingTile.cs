@@ -41,11 +41,13 @@ public class MovingTile : InteractiveTile {
 	// Update is called once per frame
 	void Update () {
 		
-		// While an EMP is active, distance is measured only until the tile is within maxEmpDist;
-		// the stale distance then keeps it frozen.
+		// While an EMP is active, distance is measured only until the tile is within maxEmpDist,
+		// which keeps it frozen until the EMP ends.
 		if (ball && GameplayManager.empActive && empDist > GameplayManager.maxEmpDist) {
 			empDist = Vector3.Distance (transform.position, ball.transform.position);
-		} 
+		} else if (!GameplayManager.empActive) {
+			empDist = 100f;
+		}
 
 		if (!GameplayManager.empActive && empDist > GameplayManager.maxEmpDist) {
 

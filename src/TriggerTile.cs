@@ -41,9 +41,9 @@ public class TriggerTile : InteractiveTile {
 	}
 
 	void TriggerAction() {
-		audio.Play();
 		triggerTarget = GameplayManager.GetGameObjectForTriggerKey(triggerKey);
 		if (triggerTarget) {
+			audio.Play();
 			triggerTarget.ToggleAction();
 			interactionToggled = false;
 		}

@@ -55,12 +55,23 @@ public class BossTests : PlayHost
 	{
 		StartLevel("level26");
 		var model = GameObject.Find("Endboss_model").GetComponent<Animation>();
+		var boss = GameObject.Find("Endboss").transform;
 		var played = new List<string>();
+		// a run between weapon changes alternates between the two first points, 2 to 5 stops
+		int side = 0, sideChanges = 0, mostSideChanges = 0;
 		Engine.RunUntil(() =>
 		{
-			if (played.LastOrDefault() != model.lastPlayed && model.lastPlayed != null) played.Add(model.lastPlayed);
+			int now = boss.position.x < 0.25f ? -1 : boss.position.x > 0.75f ? 1 : side;
+			if (now != side && side != 0) sideChanges++;
+			side = now;
+			if (played.LastOrDefault() != model.lastPlayed && model.lastPlayed != null)
+			{
+				played.Add(model.lastPlayed);
+				if (model.lastPlayed.Contains("To")) (mostSideChanges, sideChanges) = (System.Math.Max(mostSideChanges, sideChanges), 0);
+			}
 			return played.Count(p => p.Contains("To")) >= 3;
 		}, 120);
+		Assert.InRange(mostSideChanges, 1, 5);
 
 		var changes = played.Where(p => p.Contains("To")).Take(3);
 		Assert.Equal(new[] { "laserToMine", "mineToStomp", "stompToLaser" }, changes);
@@ -73,14 +84,19 @@ public class BossTests : PlayHost
 	public void TheThirdHitDestroysTheBossAndTheGun()
 	{
 		StartLevel("level26");
+		var boss = GameObject.Find("Endboss");
+		float x = 0;
 		for (int hit = 1; hit <= 3; hit++)
 		{
+			x = boss.transform.position.x;
 			GameplayManager.instance.HitEndboss();
 			Engine.Run(1);
-			Assert.True(GameObject.Find("Endboss"));
+			Assert.True(boss);
 		}
-		Engine.Run(9);
-		Assert.False(GameObject.Find("Endboss"));
+		// no earlier hit's reaction starts a run while the boss is dying
+		Assert.False(Engine.RunUntil(() => boss.transform.position.x != x, 5));
+		Engine.Run(4);
+		Assert.False(boss);
 		Assert.False(GameplayManager.instance.gun);
 		Assert.False(GameplayManager.instance.endbossAlive);
 		Assert.True(LoadLevel.currentPhase >= 4);

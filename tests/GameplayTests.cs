@@ -120,6 +120,22 @@ public class GameplayTests : PlayHost
 	}
 
 	[Fact]
+	public void AMovingTileNearTheBallPausesWhileAnEmpIsActive()
+	{
+		WriteLevel("level3", "12_2_0_True,0,1,1,1,0,0,1,1,1,0");
+		StartLevel("level3");
+		GameplayManager.speed = 0;
+		var tile = GameObject.Find("Cube12(Clone)").transform;
+		PlayerPrefs.SetString("powerup", "EMP");
+		DoubleTap();
+		float x = tile.position.x;
+		Engine.Run(0.3f);
+		Assert.Equal(x, tile.position.x);
+		Engine.Run(0.5f);
+		Assert.NotEqual(x, tile.position.x);
+	}
+
+	[Fact]
 	public void TwoTriggersInARowCancelOut()
 	{
 		StartLevel("level4");
@@ -129,6 +145,14 @@ public class GameplayTests : PlayHost
 		GameplayManager.GetTriggerForTriggerKey("k3").ToggleAction();
 		Engine.Frame();
 		Assert.False(target.interactionToggled);
+	}
+
+	[Fact]
+	public void ARotationArgumentTurnsALampByThatManyDegrees()
+	{
+		WriteLevel("level3", "0,0,1,1,1,0,0,1,1,1,L1_90");
+		StartLevel("level3");
+		Assert.Equal(90, Mathf.Round(GameObject.Find("Lamp1(Clone)").transform.eulerAngles.y));
 	}
 
 	[Theory]
