@@ -163,8 +163,8 @@ public class Achievements : MonoBehaviour
 				rightFrame.transform.Rotate(Vector3.left * rotateCounter * (rotateSpeed * Time.deltaTime));
 			}
 		}
-		// Only an exact 10 triggers this snap, so it depends on how the float counter accumulates.
-		if (rotateCounter == 10f)
+		// The climb can pass 10 by a rounding step, so any value from 10 up triggers this snap.
+		if (rotateCounter >= 10f)
 		{
 			if (Application.loadedLevelName == "menu")
 			{
@@ -539,9 +539,7 @@ public class Achievements : MonoBehaviour
 		                                      + PlayerPrefs.GetInt("level23_Star") 
 		                                      + PlayerPrefs.GetInt("level24_Star") 
 		                                      + PlayerPrefs.GetInt("level25_Star"));
-		// The tile is chosen before the playing check, so it is set even on frames when the banner
-		// cannot start yet.
-		if (PlayerPrefs.GetInt("Total_Stars") == 75 && PlayerPrefs.GetString("Star_Achievement") != "Complete")
+		if (PlayerPrefs.GetInt("Total_Stars") == 75 && PlayerPrefs.GetString("Star_Achievement") != "Complete" && AchievementIsPlaying == false)
 		{
 			textureOffsetX = 0.66f;
 			textureOffsetY = 0.7f;
@@ -555,7 +553,7 @@ public class Achievements : MonoBehaviour
 		// The Finish and Checkpoint flags are one-shot signals. They stay true until a banner can
 		// start and are cleared only then, so a pending one is shown after the current banner
 		// ends. None of these three is saved as "Complete", so they can repeat.
-		if (Finish.ZoneInfo == true)
+		if (Finish.ZoneInfo == true && AchievementIsPlaying == false)
 		{
 			textureOffsetX = 0.66f;
 			textureOffsetY = 0.6f;
@@ -566,7 +564,7 @@ public class Achievements : MonoBehaviour
 			}
 		}
 		
-		if (Checkpoint.CheckpointInfo == true)
+		if (Checkpoint.CheckpointInfo == true && AchievementIsPlaying == false)
 		{
 			textureOffsetX = 0.66f;
 			textureOffsetY = 0.4f;

@@ -60,7 +60,7 @@ public class DragCamera : MonoBehaviour {
 			transform.position = pos;
 			speed -= (speed * Time.deltaTime);
 			
-			if(speed < 0.1f){
+			if(Mathf.Abs(speed) < 0.1f){
 				speed = 0;
 				transitionToZeroSpeed = false;
 			}

@@ -10,8 +10,8 @@ public class EndscreenFade : MonoBehaviour
 	{
 		// Starts faded out; setting Faded to false makes it fade in.
 		Faded = true;
-		Color c = renderer.material.color;
-		c.a = 0.0F;
+		fadeColor = renderer.material.color;
+		fadeColor.a = 0.0F;
 	}
 
 	void Update()

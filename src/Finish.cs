@@ -95,20 +95,20 @@ public class Finish : Tile {
 				LoadLevel.playEffect = true;
 				
 				// An orb count of exactly 25 or 40 matches none of these bands; the threshold
-				// checks below cover those values.
-				if(PlayerPrefs.GetInt("new"+PlayerPrefs.GetString("currentLevel")+"_Orb") < 25) {
+				// checks below cover those values. Like them, these only raise the stored stars.
+				if(PlayerPrefs.GetInt("new"+PlayerPrefs.GetString("currentLevel")+"_Orb") < 25 && PlayerPrefs.GetInt(PlayerPrefs.GetString("currentLevel")+"_Star") < 1) {
 					PlayerPrefs.SetInt(PlayerPrefs.GetString("currentLevel")+"_Star",0);
 				}
 				
-				if(PlayerPrefs.GetInt("new"+PlayerPrefs.GetString("currentLevel")+"_Orb") > 25 && PlayerPrefs.GetInt("new"+PlayerPrefs.GetString("currentLevel")+"_Orb") < 40) {
+				if(PlayerPrefs.GetInt("new"+PlayerPrefs.GetString("currentLevel")+"_Orb") > 25 && PlayerPrefs.GetInt("new"+PlayerPrefs.GetString("currentLevel")+"_Orb") < 40 && PlayerPrefs.GetInt(PlayerPrefs.GetString("currentLevel")+"_Star") < 2) {
 					PlayerPrefs.SetInt(PlayerPrefs.GetString("currentLevel")+"_Star",1);
 				}
 				
-				if(PlayerPrefs.GetInt("new"+PlayerPrefs.GetString("currentLevel")+"_Orb") > 40 && PlayerPrefs.GetInt("new"+PlayerPrefs.GetString("currentLevel")+"_Orb") < 50) {
+				if(PlayerPrefs.GetInt("new"+PlayerPrefs.GetString("currentLevel")+"_Orb") > 40 && PlayerPrefs.GetInt("new"+PlayerPrefs.GetString("currentLevel")+"_Orb") < 50 && PlayerPrefs.GetInt(PlayerPrefs.GetString("currentLevel")+"_Star") < 3) {
 					PlayerPrefs.SetInt(PlayerPrefs.GetString("currentLevel")+"_Star",2);
 				}
 				
-				if(PlayerPrefs.GetInt("new"+PlayerPrefs.GetString("currentLevel")+"_Orb") > 49) {
+				if(PlayerPrefs.GetInt("new"+PlayerPrefs.GetString("currentLevel")+"_Orb") > 49 && PlayerPrefs.GetInt(PlayerPrefs.GetString("currentLevel")+"_Star") < 4) {
 					PlayerPrefs.SetInt(PlayerPrefs.GetString("currentLevel")+"_Star",3);
 				}
 				
@@ -152,9 +152,10 @@ public class Finish : Tile {
 					PlayerPrefs.SetInt(PlayerPrefs.GetString("currentLevel")+"_Star",3);
 				}
 				
-				// Zone gates at levels 6, 12, 18 and 24 need 10, 20, 30 and 40 total stars;
-				// ZoneInfo is set only when a zone is newly unlocked.
-				if(PlayerPrefs.GetString("level6Finished") == "True" && PlayerPrefs.GetInt("Total_Stars") > 9 && !nextLevelDetermined) {
+				// Zone gates at levels 6, 12, 18 and 24 need 10, 20, 30 and 40 total stars; a gate
+				// whose zone is already unlocked is passed over, and ZoneInfo is set only when a zone
+				// is newly unlocked.
+				if(PlayerPrefs.GetString("level6Finished") == "True" && PlayerPrefs.GetInt("Total_Stars") > 9 && !nextLevelDetermined && PlayerPrefs.GetString("unlocklevel7") != "True") {
 
 					if(PlayerPrefs.GetString("unlocklevel7") != "True") { ZoneInfo = true; }
 
@@ -164,7 +165,7 @@ public class Finish : Tile {
 
 				}
 				
-				if(PlayerPrefs.GetString("level12Finished") == "True" && PlayerPrefs.GetInt("Total_Stars") > 19 && !nextLevelDetermined) {
+				if(PlayerPrefs.GetString("level12Finished") == "True" && PlayerPrefs.GetInt("Total_Stars") > 19 && !nextLevelDetermined && PlayerPrefs.GetString("unlocklevel13") != "True") {
 
 					if(PlayerPrefs.GetString("unlocklevel13") != "True") { ZoneInfo = true; }					
 
@@ -174,7 +175,7 @@ public class Finish : Tile {
 
 				}
 				
-				if(PlayerPrefs.GetString("level18Finished") == "True" && PlayerPrefs.GetInt("Total_Stars") > 29 && !nextLevelDetermined) {
+				if(PlayerPrefs.GetString("level18Finished") == "True" && PlayerPrefs.GetInt("Total_Stars") > 29 && !nextLevelDetermined && PlayerPrefs.GetString("unlocklevel19") != "True") {
 
 					if(PlayerPrefs.GetString("unlocklevel19") != "True") { ZoneInfo = true; }					
 
@@ -184,7 +185,7 @@ public class Finish : Tile {
 
 				}
 				
-				if(PlayerPrefs.GetString("level24Finished") == "True" && PlayerPrefs.GetInt("Total_Stars") > 39 && !nextLevelDetermined) {
+				if(PlayerPrefs.GetString("level24Finished") == "True" && PlayerPrefs.GetInt("Total_Stars") > 39 && !nextLevelDetermined && PlayerPrefs.GetString("unlocklevel25") != "True") {
 
 					if(PlayerPrefs.GetString("unlocklevel25") != "True") { ZoneInfo = true; }		
 

@@ -493,7 +493,7 @@ public class LevelSelection : MonoBehaviour
 		PlayerPrefs.SetInt("newLevelComplete", 27);
 	}
 	/// <summary>
-	/// Only the levels 1 to 25 keys are zeroed here.
+	/// The levels 1 to 26 keys are zeroed here.
 	/// </summary>
 	void ResetOrbs()
 	{
@@ -524,6 +524,7 @@ public class LevelSelection : MonoBehaviour
 		PlayerPrefs.SetInt("oldlevel23_Orb", 0);
 		PlayerPrefs.SetInt("oldlevel24_Orb", 0);
 		PlayerPrefs.SetInt("oldlevel25_Orb", 0);
+		PlayerPrefs.SetInt("oldlevel26_Orb", 0);
 		PlayerPrefs.SetInt("level1_Orb", 0);
 		PlayerPrefs.SetInt("level2_Orb", 0);
 		PlayerPrefs.SetInt("level3_Orb", 0);
@@ -549,6 +550,7 @@ public class LevelSelection : MonoBehaviour
 		PlayerPrefs.SetInt("level23_Orb", 0);
 		PlayerPrefs.SetInt("level24_Orb", 0);
 		PlayerPrefs.SetInt("level25_Orb", 0);
+		PlayerPrefs.SetInt("level26_Orb", 0);
 		PlayerPrefs.SetInt("newlevel1_Orb", 0);
 		PlayerPrefs.SetInt("newlevel2_Orb", 0);
 		PlayerPrefs.SetInt("newlevel3_Orb", 0);
@@ -574,6 +576,7 @@ public class LevelSelection : MonoBehaviour
 		PlayerPrefs.SetInt("newlevel23_Orb", 0);
 		PlayerPrefs.SetInt("newlevel24_Orb", 0);
 		PlayerPrefs.SetInt("newlevel25_Orb", 0);
+		PlayerPrefs.SetInt("newlevel26_Orb", 0);
 		PlayerPrefs.SetInt("newCheckPointlevel1_Orb", 0);
 		PlayerPrefs.SetInt("newCheckPointlevel2_Orb", 0);
 		PlayerPrefs.SetInt("newCheckPointlevel3_Orb", 0);
@@ -599,6 +602,7 @@ public class LevelSelection : MonoBehaviour
 		PlayerPrefs.SetInt("newCheckPointlevel23_Orb", 0);
 		PlayerPrefs.SetInt("newCheckPointlevel24_Orb", 0);
 		PlayerPrefs.SetInt("newCheckPointlevel25_Orb", 0);
+		PlayerPrefs.SetInt("newCheckPointlevel26_Orb", 0);
 		PlayerPrefs.SetInt("oldCheckPointlevel1_Orb", 0);
 		PlayerPrefs.SetInt("oldCheckPointlevel2_Orb", 0);
 		PlayerPrefs.SetInt("oldCheckPointlevel3_Orb", 0);
@@ -624,6 +628,7 @@ public class LevelSelection : MonoBehaviour
 		PlayerPrefs.SetInt("oldCheckPointlevel23_Orb", 0);
 		PlayerPrefs.SetInt("oldCheckPointlevel24_Orb", 0);
 		PlayerPrefs.SetInt("oldCheckPointlevel25_Orb", 0);
+		PlayerPrefs.SetInt("oldCheckPointlevel26_Orb", 0);
 	}
 
 	/// <summary>

@@ -89,20 +89,20 @@ public class LoadEditor : MonoBehaviour
 					// A shrinking or nearly unchanged finger distance widens the field of view;
 					// both touches must exceed minPinchSpeed to count as a pinch.
 					if(touchDelta + varianceInDistances <= 1 && speedTouch0 > minPinchSpeed && speedTouch1 > minPinchSpeed){
-						// Each qualifying frame changes the field of view by speed degrees,
-						// clamped to 15..90; with speed 50 one frame from 60 reaches 90.
-						camera.fieldOfView = Mathf.Clamp(camera.fieldOfView + 1 * speed, 15, 90);
+						// Each qualifying frame changes the field of view by speed degrees a
+						// second, clamped to 15..90.
+						camera.fieldOfView = Mathf.Clamp(camera.fieldOfView + 1 * speed * Time.deltaTime, 15, 90);
 					}
 					
 					if(touchDelta + varianceInDistances > 1 && speedTouch0 > minPinchSpeed && speedTouch1 > minPinchSpeed){
-						camera.fieldOfView = Mathf.Clamp(camera.fieldOfView - 1 * speed, 15, 90);
+						camera.fieldOfView = Mathf.Clamp(camera.fieldOfView - 1 * speed * Time.deltaTime, 15, 90);
 					}
 				}
 			}		
 		}
 		
 		if(Input.touchCount == 1){
-				if(!isDragStartedOnGUI && Input.GetMouseButtonDown(0)){
+				if(Input.GetMouseButtonDown(0)){
 					hit_position = Input.mousePosition;
 					camera_position = transform.position;	
 				}

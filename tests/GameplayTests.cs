@@ -252,12 +252,14 @@ public class GameplayTests : PlayHost
 	}
 
 	[Theory]
-	[InlineData(24, 0)]
-	[InlineData(25, 1)]
-	[InlineData(40, 2)]
-	[InlineData(50, 3)]
-	public void StarsAtTheFinishFollowTheOrbs(int orbs, int stars)
+	[InlineData(24, 0, 0)]
+	[InlineData(25, 0, 1)]
+	[InlineData(40, 0, 2)]
+	[InlineData(50, 0, 3)]
+	[InlineData(10, 3, 3)]
+	public void StarsAtTheFinishFollowTheOrbsAndNeverFall(int orbs, int saved, int stars)
 	{
+		PlayerPrefs.SetInt("level3_Star", saved);
 		WriteLevel("level3", Lanes, Lanes, FinishRow);
 		StartLevel("level3");
 		PlayerPrefs.SetInt("newlevel3_Orb", orbs);
@@ -280,7 +282,14 @@ public class GameplayTests : PlayHost
 		PlayerPrefs.SetInt("newlevel6_Orb", 50);
 		Assert.True(Engine.RunUntil(() => PlayerPrefs.GetString("unlocklevel7") == "True", 10));
 		Assert.Equal(12, PlayerPrefs.GetInt("Total_Stars"));
-		Assert.True(Engine.RunUntil(() => Banner.Equals(new Vector2(0.66f, 0.6f)), 1));
+		Assert.True(Engine.RunUntil(() => Banner.Equals(new Vector2(0.66f, 0.6f)), 10));
+
+		// the next gate is reached past the one already passed
+		WriteLevel("level12", Lanes, Lanes, FinishRow);
+		for (int i = 7; i <= 9; i++) PlayerPrefs.SetInt("level" + i + "_Star", 3);
+		StartLevel("level12");
+		Assert.True(Engine.RunUntil(() => PlayerPrefs.GetString("level12Finished") == "True", 10));
+		Assert.Equal("True", PlayerPrefs.GetString("unlocklevel13"));
 	}
 
 	[Fact]
@@ -294,6 +303,9 @@ public class GameplayTests : PlayHost
 		Assert.Equal("4/50", GameObject.Find("Orbs").GetComponent<TextMesh>().text);
 		Assert.Equal("2", GameObject.Find("Deaths").GetComponent<TextMesh>().text);
 		Assert.Equal(4, PlayerPrefs.GetInt("level3_Orb"));
+		var fade = GameObject.Find("EndscreenFade").renderer.material.color;
+		Assert.Equal(1f, fade.r);
+		Assert.InRange(fade.a, 0.89f, 0.91f);
 
 		Click(GameObject.Find("playNext"));
 		Engine.Run(0.2f);

@@ -313,6 +313,16 @@ public class ScreenTests : PlayHost
 		Assert.Equal(20, GPGSUnityPlugin.bestScores[GPGSUnityPlugin.leaderboardId]);
 		Engine.Run(8);
 		Assert.Equal(1, PlayerPrefs.GetInt("Total_Achievement_Counter"));
+
+		// a checkpoint signal during another banner waits for it and leaves its tile alone
+		PlayerPrefs.SetInt("Speed_Achievement_Counter", 10);
+		Engine.Frame();
+		Checkpoint.CheckpointInfo = true;
+		Engine.Run(2);
+		var tile = achievements.Achievement.renderer.material.offsets;
+		Assert.Equal(new Vector2(0.33f, 0.4f), tile["_MainTex"]);
+		Assert.True(Engine.RunUntil(() => tile["_MainTex"].Equals(new Vector2(0.66f, 0.4f)), 6));
+		Assert.Equal(2, PlayerPrefs.GetInt("Total_Achievement_Counter"));
 	}
 
 	[Theory]
@@ -426,13 +436,19 @@ public class ScreenTests : PlayHost
 
 		var before = cam.transform.position;
 		Drag(new Vector3(900, 300, 0), new Vector3(900, 400, 0));
-		Assert.True(cam.transform.position.z < before.z);
+		var panned = cam.transform.position - before;
+		Assert.True(panned.z < 0);
+		// after a press on the palette the same drag on the scene pans the same way
+		Drag(Icon(1, 0), Icon(0, 0));
+		before = cam.transform.position;
+		Drag(new Vector3(900, 300, 0), new Vector3(900, 400, 0));
+		Assert.Equal(panned, cam.transform.position - before);
 		var camera = cam.GetComponent<Camera>();
 		Input.touches.Add(new Touch { phase = TouchPhase.Moved, position = new Vector2(500, 300), deltaPosition = new Vector2(20, 0), deltaTime = 0.02f });
 		Input.touches.Add(new Touch { phase = TouchPhase.Moved, position = new Vector2(300, 300), deltaPosition = new Vector2(-20, 0), deltaTime = 0.02f });
 		Engine.Frame();
 		Input.touches.Clear();
-		Assert.Equal(15, camera.fieldOfView);
+		Assert.Equal(59, camera.fieldOfView);
 
 		Input.touches.Add(OneTouch(TouchPhase.Began, Icon(0, 1)));
 		Engine.Frame();
