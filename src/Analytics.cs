@@ -34,7 +34,7 @@ public class Analytics : MonoBehaviour {
 			//Don't send a new user create request as we already have a userId for this device
 			yield break;
 		}
-		www = new WWW("http://analytics.example/analytics/dualsurvivor/?id=1&jsonrpc=2.0&method=newuser&params[device_id]="+GetUniqueIdentifier()+"&params[device_info]="+ SystemInfo.deviceModel);
+		www = new WWW("http://analytics.example/analytics/dualsurvivor/?id=1&jsonrpc=2.0&method=newuser&params[device_id]="+GetUniqueIdentifier()+"&params[device_info]="+ Uri.EscapeDataString(SystemInfo.deviceModel));
 		yield return www;
 		yield return new WaitForSeconds(0.1f);
 		if(www != null && www.text != null && www.text != String.Empty)
@@ -101,8 +101,8 @@ public class Analytics : MonoBehaviour {
 	}
 	
 	private static void ExtractNewUserJSON(string jsonString){
-		Hashtable dict2 = (Hashtable)MiniJSON.JsonDecode(jsonString);
-		Hashtable res = (Hashtable)dict2["result"];
+		Hashtable dict2 = MiniJSON.JsonDecode(jsonString) as Hashtable;
+		Hashtable res = dict2 != null ? (Hashtable)dict2["result"] : null;
 		if(res != null)
 		{
 			PlayerPrefs.SetString("userId", res["id"].ToString());
@@ -110,8 +110,8 @@ public class Analytics : MonoBehaviour {
 	}
 	
 	private static void ExtractNewSessionJSON(string jsonString){
-		Hashtable dict2 = (Hashtable)MiniJSON.JsonDecode(jsonString);
-		Hashtable res = (Hashtable)dict2["result"];
+		Hashtable dict2 = MiniJSON.JsonDecode(jsonString) as Hashtable;
+		Hashtable res = dict2 != null ? (Hashtable)dict2["result"] : null;
 		if(res != null)
 		{
 			// Success! 

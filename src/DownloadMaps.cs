@@ -26,7 +26,10 @@ public class DownloadMaps : MonoBehaviour {
 	}
 
 	private void ExtractJSON(string jsonString){
-		var dict = (System.Collections.ArrayList)MiniJSON.JsonDecode(jsonString); 
+		var dict = MiniJSON.JsonDecode(jsonString) as System.Collections.ArrayList; 
+		if (dict == null) {
+			return;
+		}
 		foreach (System.Collections.Hashtable map in dict) {
 			string baseDir = Path.GetFullPath(Application.dataPath + "/Resources");
 			if (!baseDir.EndsWith(Path.DirectorySeparatorChar.ToString())) {
@@ -38,7 +41,7 @@ public class DownloadMaps : MonoBehaviour {
 			}
 
 			if(File.Exists(path)){
-				System.DateTime time = File.GetLastWriteTime(path);
+				System.DateTime time = File.GetLastWriteTimeUtc(path);
 				String timestampNET = ""+map["Timestamp"];
 				long timestampLong = long.Parse(timestampNET);
 				if (ToUnixTime(time) >= timestampLong){ // If file already exists and is either newer or the same age, don't dowload again

@@ -48,7 +48,10 @@ public class StartSpecialMap : MonoBehaviour {
 
 	void ExtractJSON(string jsonString){
 
-		ArrayList levels = (ArrayList)MiniJSON.JsonDecode(jsonString);
+		ArrayList levels = MiniJSON.JsonDecode(jsonString) as ArrayList;
+		if(levels == null){
+			return;
+		}
 		
 		// Each entry must be a Hashtable with "Name" and "Map"; the name becomes a file name under
 		// persistentDataPath.

@@ -169,10 +169,15 @@ public class WebTests : PlayHost
 	[Fact]
 	public void ANewDeviceGetsAUserIdAndADeathSendsASession()
 	{
+		SystemInfo.deviceModel = "Tab 10 & Pro";
 		Scenes.Make("Analytics").AddComponent<Analytics>().StartCoroutine(Analytics.SendNewUser());
 		Engine.Run(0.2f);
+		SystemInfo.deviceModel = "StandInDevice";
 		string id = PlayerPrefs.GetString("userId");
 		Assert.NotEqual("", id);
+		string sent = Engine.log.First(l => l.Contains("method=newuser"));
+		var query = new Uri(sent.Substring(10, sent.LastIndexOf(" -> ") - 10)).Query;
+		Assert.Equal("Tab 10 & Pro", System.Web.HttpUtility.ParseQueryString(query)["params[device_info]"]);
 		PlayerPrefs.SetString("userId", "");
 		Scenes.Make("Analytics").AddComponent<Analytics>().StartCoroutine(Analytics.SendNewUser());
 		Engine.Run(0.2f);
