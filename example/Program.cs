@@ -48,10 +48,10 @@ public static class Program
 			if (LoadLevel.currentPhase > phase && death == null)
 				Console.WriteLine((phase = LoadLevel.currentPhase) <= 4 ? $"boss hit {++hits}: phase {phase} comes next" : "the last phase, with the finish, is appended");
 			if (frame % 50 == 0) everySecond?.Invoke(frame / 50);
-			if (death == null && LoadLevel.orbs.left && LoadLevel.orbs.right)
+			if (death == null && LoadLevel.balls.left && LoadLevel.balls.right)
 			{
-				var dead = new[] { LoadLevel.orbs.left, LoadLevel.orbs.right }.Select(b => b.GetComponent<Ball>()).FirstOrDefault(b => !b.alive);
-				if (dead != null) death = $"{(dead.gameObject == LoadLevel.orbs.left ? "left" : "right")} ball died: {dead.causeOfDeath}";
+				var dead = new[] { LoadLevel.balls.left, LoadLevel.balls.right }.Select(b => b.GetComponent<Ball>()).FirstOrDefault(b => !b.alive);
+				if (dead != null) death = $"{(dead.gameObject == LoadLevel.balls.left ? "left" : "right")} ball died: {dead.causeOfDeath}";
 			}
 			if (death != null && LoadCount() > loads)
 				return death + "; the level restarted through EmptyScene (loading type " + PlayerPrefs.GetString("loadingType") + ")";
@@ -71,8 +71,8 @@ public static class Program
 	static string Describe(int second, string level)
 	{
 		var tiles = GameObject.Find("tiles");
-		if (!tiles || !LoadLevel.orbs.left) return $"{second,3}s loading";
-		return $"{second,3}s rows of tiles: {tiles.transform.childCount / 6,3}  left ball {LoadLevel.orbs.left.transform.position}  right ball {LoadLevel.orbs.right.transform.position}  orbs {PlayerPrefs.GetInt("new" + level + "_Orb")}";
+		if (!tiles || !LoadLevel.balls.left) return $"{second,3}s loading";
+		return $"{second,3}s rows of tiles: {tiles.transform.childCount / 6,3}  left ball {LoadLevel.balls.left.transform.position}  right ball {LoadLevel.balls.right.transform.position}  orbs {PlayerPrefs.GetInt("new" + level + "_Orb")}";
 	}
 
 	/// <summary>Sets the level with loading type "start", opens its loading screen, taps through the story where it shows and presses the start button.</summary>

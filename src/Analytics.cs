@@ -50,8 +50,8 @@ public class Analytics : MonoBehaviour {
 			PlayerPrefs.GetString("userId") != String.Empty &&
 			PlayerPrefs.GetString("userId") != "0"
 			){
-			Ball leftBall = LoadLevel.orbs.left.GetComponent<Ball> ();
-			Ball rightBall = LoadLevel.orbs.right.GetComponent<Ball> ();
+			Ball leftBall = LoadLevel.balls.left.GetComponent<Ball> ();
+			Ball rightBall = LoadLevel.balls.right.GetComponent<Ball> ();
 			String currentLevel = PlayerPrefs.GetString("currentLevel");
 			String currentLevelNumber = currentLevel.Replace("level", String.Empty);
 			

@@ -52,8 +52,8 @@ public class Ball : MonoBehaviour {
 			LoadLevel.ShieldEffect2 = true;
 			transform.FindChild("Shield").gameObject.SetActiveRecursively(false);
 			
-			Ball leftBall = LoadLevel.orbs.left.GetComponent<Ball>();
-			Ball rightBall = LoadLevel.orbs.right.GetComponent<Ball>();
+			Ball leftBall = LoadLevel.balls.left.GetComponent<Ball>();
+			Ball rightBall = LoadLevel.balls.right.GetComponent<Ball>();
 			//If all shields are deactivated, reset power up
 			if(!rightBall.shieldActivated && !leftBall.shieldActivated){
 				GameplayManager.powerupActivated = false;
@@ -68,8 +68,8 @@ public class Ball : MonoBehaviour {
 	public void PlayerDied(string deathBy){		
 		// Don't let player die twice
 		if(this.alive && 
-				LoadLevel.orbs.left.GetComponent<Ball>().alive && 
-				LoadLevel.orbs.right.GetComponent<Ball>().alive){
+				LoadLevel.balls.left.GetComponent<Ball>().alive && 
+				LoadLevel.balls.right.GetComponent<Ball>().alive){
 		
 			this.alive = false;
 			this.causeOfDeath = deathBy;

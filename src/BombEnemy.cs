@@ -92,9 +92,9 @@ public class BombEnemy : MonoBehaviour
 
 	void FindClosestBall() 
 	{
-		float distOrbLeft = Vector3.Distance(transform.position, LoadLevel.orbs.left.transform.position);
-		float distOrbRight = Vector3.Distance(transform.position, LoadLevel.orbs.right.transform.position);
-		ball = (distOrbRight < distOrbLeft) ? LoadLevel.orbs.right : LoadLevel.orbs.left;
+		float distBallLeft = Vector3.Distance(transform.position, LoadLevel.balls.left.transform.position);
+		float distBallRight = Vector3.Distance(transform.position, LoadLevel.balls.right.transform.position);
+		ball = (distBallRight < distBallLeft) ? LoadLevel.balls.right : LoadLevel.balls.left;
 	}
 
 	bool InShootingRange() 

@@ -39,9 +39,9 @@ public class Checkpoint : MonoBehaviour {
 		Object wall = Resources.Load ("Particles/CheckpointBarrierEffect");
 		if (wall != null && GameplayManager.AllowCheckpointAnimation) {
 			GameObject barrier = Instantiate (wall) as GameObject;
-			barrier.transform.position = LoadLevel.orbs.right.transform.position;
+			barrier.transform.position = LoadLevel.balls.right.transform.position;
 			GameObject barrier2 = Instantiate (wall) as GameObject;
-			barrier2.transform.position = LoadLevel.orbs.left.transform.position;
+			barrier2.transform.position = LoadLevel.balls.left.transform.position;
 		}
 		
 		PlayerPrefs.SetString ("Checkpoint"+PlayerPrefs.GetString("currentLevel")+"Unlocked", "True");

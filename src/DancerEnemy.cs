@@ -79,20 +79,20 @@ public class DancerEnemy : MonoBehaviour {
         }
     }
     /// <summary>
-    /// On a tie the left orb is chosen.
+    /// On a tie the left ball is chosen.
     /// </summary>
     void FindClosestBall() //This part makes sure the dancer always rotates to the closest ball
     {
-        float distToLeft = Vector3.Distance(transform.position, LoadLevel.orbs.left.transform.position);
-        float distToRight = Vector3.Distance(transform.position, LoadLevel.orbs.right.transform.position);
+        float distToLeft = Vector3.Distance(transform.position, LoadLevel.balls.left.transform.position);
+        float distToRight = Vector3.Distance(transform.position, LoadLevel.balls.right.transform.position);
         
         if (distToRight < distToLeft)
         {
-            ball = LoadLevel.orbs.right;
+            ball = LoadLevel.balls.right;
         }
         else
         {
-            ball = LoadLevel.orbs.left;
+            ball = LoadLevel.balls.left;
         } 
     }
 

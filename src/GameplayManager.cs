@@ -185,8 +185,8 @@ public class GameplayManager : MonoBehaviour {
 			TimePlayed = 0;
 		}
 		
-		Ball leftBall = LoadLevel.orbs.left.GetComponent<Ball>();
-		Ball rightBall = LoadLevel.orbs.right.GetComponent<Ball>();
+		Ball leftBall = LoadLevel.balls.left.GetComponent<Ball>();
+		Ball rightBall = LoadLevel.balls.right.GetComponent<Ball>();
 		
 		// TAP TAP POWERUP
 		if(Time.time > (leftTapTime + doubleTapDelay))
@@ -507,9 +507,9 @@ public class GameplayManager : MonoBehaviour {
 					audio.Play();
 					LoadLevel.ShieldEffect1 = true;
 					
-					Ball left = LoadLevel.orbs.left.GetComponent<Ball>();
+					Ball left = LoadLevel.balls.left.GetComponent<Ball>();
 					left.SetShieldActivated();
-					Ball right = LoadLevel.orbs.right.GetComponent<Ball>();
+					Ball right = LoadLevel.balls.right.GetComponent<Ball>();
 					right.SetShieldActivated();
 					
 					// Shield and EMP are used up at once and never set activepowerup or the timer,
@@ -576,9 +576,9 @@ public class GameplayManager : MonoBehaviour {
 			}
 			else if(activePowerup == "Shield")
 			{
-				Ball left = LoadLevel.orbs.left.GetComponent<Ball>();
+				Ball left = LoadLevel.balls.left.GetComponent<Ball>();
 				left.SetShieldDeactivated();
-				Ball right = LoadLevel.orbs.right.GetComponent<Ball>();
+				Ball right = LoadLevel.balls.right.GetComponent<Ball>();
 				right.SetShieldDeactivated();
 			}
 			else if(activePowerup == "EMP")
@@ -783,8 +783,8 @@ public class GameplayManager : MonoBehaviour {
 		// death.
 		if(Application.loadedLevelName == "EmptyScene") // only count deaths on EmptyScene -- red death is taken care of other
 		{			
-			Ball leftBall = LoadLevel.orbs.left.GetComponent<Ball>();
-			Ball rightBall = LoadLevel.orbs.right.GetComponent<Ball>();
+			Ball leftBall = LoadLevel.balls.left.GetComponent<Ball>();
+			Ball rightBall = LoadLevel.balls.right.GetComponent<Ball>();
 			
 			if(!leftBall.alive)
 			{
@@ -827,7 +827,7 @@ public class GameplayManager : MonoBehaviour {
 		{
 			string causeOfDeath = string.Empty;
 			
-			Ball ballLeftPad = LoadLevel.orbs.left.GetComponent<Ball>();
+			Ball ballLeftPad = LoadLevel.balls.left.GetComponent<Ball>();
 			
 			if(!ballLeftPad.alive)
 			{
@@ -835,7 +835,7 @@ public class GameplayManager : MonoBehaviour {
 			}
 			else
 			{
-				Ball ballRightPad = LoadLevel.orbs.right.GetComponent<Ball>();
+				Ball ballRightPad = LoadLevel.balls.right.GetComponent<Ball>();
 				causeOfDeath = ballRightPad.causeOfDeath;
 			}
 			

@@ -5,7 +5,7 @@ using System.IO;
 
 public class LoadLevel : MonoBehaviour
 {
-    public struct orbsStruct
+    public struct ballsStruct
     {
         public GameObject left;
         public GameObject right;
@@ -19,7 +19,7 @@ public class LoadLevel : MonoBehaviour
 
     private const int TOTAL_LEVELS = 26;
 
-    public static orbsStruct orbs;
+    public static ballsStruct balls;
     public static handlesStruct handles;
 
     public string[] levels;
@@ -209,13 +209,13 @@ public class LoadLevel : MonoBehaviour
         // so they drop onto the path.
         leftBall.transform.position = new Vector3(3, 5, startRow - spawnRow);
         leftBall.renderer.material.SetColor("_GlowColour", leftColor);
-        orbs.left = leftBall;
+        balls.left = leftBall;
 
         rightBall = Instantiate(Resources.Load("Ball")) as GameObject;
         rightBall.transform.GetChild(0).gameObject.SetActiveRecursively(false);
         rightBall.transform.position = new Vector3(-2, 5, startRow - spawnRow);
         rightBall.renderer.material.SetColor("_GlowColour", rightColor);
-        orbs.right = rightBall;
+        balls.right = rightBall;
 
         leftHandle = Instantiate(Resources.Load("ShockHandleLeft")) as GameObject;
         leftHandle.transform.position = new Vector3(3, 0.6f, startRow - 0.5f - spawnRow);
@@ -546,7 +546,7 @@ public class LoadLevel : MonoBehaviour
         }
 
         // move camera horizontal when one ball dead
-        if (orbs.right.GetComponent<Ball>().alive == false)
+        if (balls.right.GetComponent<Ball>().alive == false)
         {
             horizontalCamOffset -= 1.0f * ((Time.deltaTime) * 2.0f);
             horizontalCamOffset = Mathf.Clamp(horizontalCamOffset, -1.0f, 0.5f);
@@ -559,7 +559,7 @@ public class LoadLevel : MonoBehaviour
                 PlayerPrefs.SetString("loadingType", "restart");
                 StartCoroutine(GameplayManager.instance.LoadingProgress());
             }
-        }else if (orbs.left.GetComponent<Ball>().alive == false){
+        }else if (balls.left.GetComponent<Ball>().alive == false){
             horizontalCamOffset += 1.0f * ((Time.deltaTime) * 2.0f);
             horizontalCamOffset = Mathf.Clamp(horizontalCamOffset, 0.5f, 1.5f);
             
@@ -581,23 +581,23 @@ public class LoadLevel : MonoBehaviour
 
         if (Finish.Finished == false)
         {
-            // Arrow keys steer the left handle and orb, A and D the right ones; the left stick
+            // Arrow keys steer the left handle and ball, A and D the right ones; the left stick
             // steers the right handle and the right stick the left one.
             if (Input.GetKey(KeyCode.LeftArrow))
             {
-                moveHandleLeft(handles.left, orbs.left);
+                moveHandleLeft(handles.left, balls.left);
             }
             if (Input.GetKey(KeyCode.RightArrow))
             {
-                moveHandleRight(handles.left, orbs.left);
+                moveHandleRight(handles.left, balls.left);
             }
             if (Input.GetKey(KeyCode.A))
             {
-                moveHandleLeft(handles.right, orbs.right);
+                moveHandleLeft(handles.right, balls.right);
             }
             if (Input.GetKey(KeyCode.D))
             {
-                moveHandleRight(handles.right, orbs.right);
+                moveHandleRight(handles.right, balls.right);
             }
             if(Input.GetKey(KeyCode.G))
             {
@@ -898,8 +898,8 @@ public class LoadLevel : MonoBehaviour
 
     private void moveBalls()
     {
-        moveBall(handles.left, orbs.left);
-        moveBall(handles.right, orbs.right);
+        moveBall(handles.left, balls.left);
+        moveBall(handles.right, balls.right);
     }
 
     private void moveBall(GameObject h, GameObject o)

@@ -94,14 +94,14 @@ public class MovingTile : InteractiveTile {
 	}
 
 	/// <summary>
-	/// Tracks whichever of the two orbs is nearer, which the EMP distance check uses.
+	/// Tracks whichever of the two balls is nearer, which the EMP distance check uses.
 	/// </summary>
 	void FindClosestBall(){
 
-		float distance1 = Vector3.Distance (transform.position, LoadLevel.orbs.left.transform.position);
-		float distance2 = Vector3.Distance (transform.position, LoadLevel.orbs.right.transform.position);
+		float distance1 = Vector3.Distance (transform.position, LoadLevel.balls.left.transform.position);
+		float distance2 = Vector3.Distance (transform.position, LoadLevel.balls.right.transform.position);
 
-		ball = distance2 < distance1 ? LoadLevel.orbs.right : LoadLevel.orbs.left;
+		ball = distance2 < distance1 ? LoadLevel.balls.right : LoadLevel.balls.left;
 
 	}
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 
  /// <summary>
- /// Turret that locks onto the nearest orb, fires after a delay while that orb is in range, and is
+ /// Turret that locks onto the nearest ball, fires after a delay while that ball is in range, and is
  /// switched off for good by an EMP.
  /// </summary>
  public class TurretEnemy : MonoBehaviour {
@@ -78,8 +78,8 @@ using UnityEngine;
                 {
                     lockOnTarget = false;
                 }
-                // Aiming at y = 100 directly over the orb; together with the 270 degree roll
-                // below, transform.right points at the orb, which Fire uses as the barrel
+                // Aiming at y = 100 directly over the ball; together with the 270 degree roll
+                // below, transform.right points at the ball, which Fire uses as the barrel
                 // direction.
                 Vector3 targetPos = new Vector3(ball.transform.position.x, 100, ball.transform.position.z); //The height of the turret's target
                 transform.LookAt(targetPos); //The turret looks at the height we set
@@ -120,16 +120,16 @@ using UnityEngine;
 
     void FindClosestBall()
     {
-        float distToLeft = Vector3.Distance(transform.position, LoadLevel.orbs.left.transform.position);
-        float distToRight = Vector3.Distance(transform.position, LoadLevel.orbs.right.transform.position);
+        float distToLeft = Vector3.Distance(transform.position, LoadLevel.balls.left.transform.position);
+        float distToRight = Vector3.Distance(transform.position, LoadLevel.balls.right.transform.position);
 
         if (distToRight < distToLeft)
         {
-            ball = LoadLevel.orbs.right;
+            ball = LoadLevel.balls.right;
         }
         else
         {
-            ball = LoadLevel.orbs.left;
+            ball = LoadLevel.balls.left;
         }
     }
 

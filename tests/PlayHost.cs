@@ -20,8 +20,8 @@ public abstract class PlayHost : Host
 	protected static string Orbs => "0,0,1,1_orb,1,0,0,1,1_orb,1,0";
 
 
-	protected static Ball Left => LoadLevel.orbs.left.GetComponent<Ball>();
-	protected static Ball Right => LoadLevel.orbs.right.GetComponent<Ball>();
+	protected static Ball Left => LoadLevel.balls.left.GetComponent<Ball>();
+	protected static Ball Right => LoadLevel.balls.right.GetComponent<Ball>();
 
 	/// <summary>Opens the loading screen for the level, presses start and runs until the countdown has ended.</summary>
 	protected static void StartLevel(string level)
