@@ -101,8 +101,8 @@ public class Analytics : MonoBehaviour {
 	}
 	
 	private static void ExtractNewUserJSON(string jsonString){
-		Hashtable dict2 = MiniJSON.JsonDecode(jsonString) as Hashtable;
-		Hashtable res = dict2 != null ? (Hashtable)dict2["result"] : null;
+		Hashtable response = MiniJSON.JsonDecode(jsonString) as Hashtable;
+		Hashtable res = response != null ? (Hashtable)response["result"] : null;
 		if(res != null)
 		{
 			PlayerPrefs.SetString("userId", res["id"].ToString());
@@ -110,8 +110,8 @@ public class Analytics : MonoBehaviour {
 	}
 	
 	private static void ExtractNewSessionJSON(string jsonString){
-		Hashtable dict2 = MiniJSON.JsonDecode(jsonString) as Hashtable;
-		Hashtable res = dict2 != null ? (Hashtable)dict2["result"] : null;
+		Hashtable response = MiniJSON.JsonDecode(jsonString) as Hashtable;
+		Hashtable res = response != null ? (Hashtable)response["result"] : null;
 		if(res != null)
 		{
 			// Success! 

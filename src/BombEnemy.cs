@@ -99,14 +99,14 @@ public class BombEnemy : MonoBehaviour
 
 	bool InShootingRange() 
 	{
-		float play2Dist = Vector3.Distance(transform.position, ball.transform.position);
-		return (play2Dist < shootingRange);
+		float dist = Vector3.Distance(transform.position, ball.transform.position);
+		return (dist < shootingRange);
 	}
 
 	bool InDyingRange() 
 	{
-		float play2Dist = Vector3.Distance(transform.position, ball.transform.position);
-		return (play2Dist < dyingRange);
+		float dist = Vector3.Distance(transform.position, ball.transform.position);
+		return (dist < dyingRange);
 	}
 
 	void Fire() 

@@ -26,11 +26,11 @@ public class DownloadMaps : MonoBehaviour {
 	}
 
 	private void ExtractJSON(string jsonString){
-		var dict = MiniJSON.JsonDecode(jsonString) as System.Collections.ArrayList; 
-		if (dict == null) {
+		var maps = MiniJSON.JsonDecode(jsonString) as System.Collections.ArrayList; 
+		if (maps == null) {
 			return;
 		}
-		foreach (System.Collections.Hashtable map in dict) {
+		foreach (System.Collections.Hashtable map in maps) {
 			string baseDir = Path.GetFullPath(Application.dataPath + "/Resources");
 			if (!baseDir.EndsWith(Path.DirectorySeparatorChar.ToString())) {
 				baseDir += Path.DirectorySeparatorChar;

@@ -29,7 +29,7 @@ public class GameplayManager : MonoBehaviour {
 	public GameObject gun;
 	private GameObject chargedEffect;
 	
-	// public so it can be accessed by AchievementManager
+	// public so it can be accessed by Achievements
 	public static float TotalTimePlayed;
 	public static float TimePlayed; // is reset to 0 after end of level
 	private float playSecond; // scaled time toward the next whole second played

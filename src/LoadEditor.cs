@@ -5,7 +5,7 @@ public class LoadEditor : MonoBehaviour
 {
 	public GUISkin guiskin;
 	
-	private List<item> __items = new List<item>();
+	private List<item> items = new List<item>();
 	private List<Tile> Tiles = new List<Tile>();
 	
 	public int speed = 50;
@@ -49,16 +49,16 @@ public class LoadEditor : MonoBehaviour
 		
 		
 		
-		__items.Add(new item("F", "Finish_icon","Finish"));
-		__items.Add(new item("1", "Cube1_icon","Cube1"));
-		__items.Add(new item("2", "Cube2_icon","Cube2"));
-		__items.Add(new item("3", "Cube3_icon","Cube3"));
-		__items.Add(new item("4", "Cube4_icon","Cube4"));
-		__items.Add(new item("5", "Cube5_icon","Cube5"));
-		__items.Add(new item("6", "Cube6_icon","Cube6"));
-		__items.Add(new item("9", "Cube9_icon","Cube9"));
+		items.Add(new item("F", "Finish_icon","Finish"));
+		items.Add(new item("1", "Cube1_icon","Cube1"));
+		items.Add(new item("2", "Cube2_icon","Cube2"));
+		items.Add(new item("3", "Cube3_icon","Cube3"));
+		items.Add(new item("4", "Cube4_icon","Cube4"));
+		items.Add(new item("5", "Cube5_icon","Cube5"));
+		items.Add(new item("6", "Cube6_icon","Cube6"));
+		items.Add(new item("9", "Cube9_icon","Cube9"));
 		
-		__items.Add(new item("999", "Destory_icon",null));
+		items.Add(new item("999", "Destory_icon",null));
 		
 		item StartItem = new item("S", "Start_icon","Start");
 		
@@ -116,7 +116,7 @@ public class LoadEditor : MonoBehaviour
 				if(Input.GetMouseButton(0) && isDragNewObject && !isMouseOnGUI){
 					
 					if(draggableObject == null){
-						foreach(item i in __items){
+						foreach(item i in items){
 							if(i.IconPos.Contains(new Vector2(hit_position.x,Screen.height-hit_position.y))){
 								draggableObject = i.createTile();
 								break;
@@ -230,22 +230,22 @@ public class LoadEditor : MonoBehaviour
 		GUILayout.BeginHorizontal(GUI.skin.box);
 		GUILayout.BeginScrollView(scrollPosition, false, false);
 			
-		for(int i=0; i<__items.Count; i++){
+		for(int i=0; i<items.Count; i++){
 			GUILayout.BeginHorizontal();
-				GUILayout.Box(__items[i].Icon);
+				GUILayout.Box(items[i].Icon);
 				Rect r = GUILayoutUtility.GetLastRect();
 				// Rects at x or y of 0 come from the layout pass before positions are known and
 				// would overwrite the real icon position.
 				if(r.x>0 && r.y>0)
-					__items[i].IconPos = r;
+					items[i].IconPos = r;
 				// Icons are laid out two per row; the loop index advances a second time here for
 				// the right-hand icon.
-				if(i+1<__items.Count){
+				if(i+1<items.Count){
 					i++;
-					GUILayout.Box(__items[i].Icon);
+					GUILayout.Box(items[i].Icon);
 					r = GUILayoutUtility.GetLastRect();
 					if(r.x>0 && r.y>0)
-						__items[i].IconPos = r;
+						items[i].IconPos = r;
 				}else{
 					GUILayout.FlexibleSpace();
 				}
@@ -282,7 +282,7 @@ public class LoadEditor : MonoBehaviour
 			{
 				if((Time.time - touchTime) > longpressseconds && isLongTouchAttempt)
 				{
-					foreach(item i in __items){
+					foreach(item i in items){
 						// IMGUI rects have y measured from the top, while touch positions have y
 						// from the bottom, so y is flipped.
 						if(i.IconPos.Contains(new Vector2(touch.position.x,Screen.height-touch.position.y))){

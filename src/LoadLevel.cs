@@ -646,20 +646,20 @@ public class LoadLevel : MonoBehaviour
             }
         }
 
-        string levelNumberRawa = PlayerPrefs.GetString("currentLevel");
-        levelNumberRawa = levelNumberRawa.Replace("level", string.Empty);
+        string levelNumberRaw = PlayerPrefs.GetString("currentLevel");
+        levelNumberRaw = levelNumberRaw.Replace("level", string.Empty);
 
-        bool isLongLeveled = levelNumberRawa.Length > 2;
+        bool isLongLevel = levelNumberRaw.Length > 2;
 
-        int levelNumbered = 0;
+        int levelNumber = 0;
 
-        if (!isLongLeveled)
+        if (!isLongLevel)
         {
-            levelNumbered = int.Parse(levelNumberRawa);
+            levelNumber = int.Parse(levelNumberRaw);
         }
 
         // level is between 1 and 6 hide warning if handles are moved the first time
-        if (Finish.Finished == false && levelNumbered > 0 && levelNumbered <= 6)
+        if (Finish.Finished == false && levelNumber > 0 && levelNumber <= 6)
         {
             if (holdingLeftHandle && holdingRightHandle)
             {

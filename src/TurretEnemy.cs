@@ -155,8 +155,8 @@ using UnityEngine;
 
     void Fire()
     {
-        AudioClip Clip2 = (AudioClip)Resources.Load("SoundEffects/Turret_fire");
-        audio.clip = Clip2;
+        AudioClip clip = (AudioClip)Resources.Load("SoundEffects/Turret_fire");
+        audio.clip = clip;
         audio.Play();
         GameObject particle = Instantiate(Resources.Load("Particles/GunFire")) as GameObject; //A muzzleflash
         // 0.6 along right (the barrel) and 0.6 along forward puts the spawn near the muzzle.
