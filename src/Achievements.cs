@@ -69,11 +69,6 @@ public class Achievements : MonoBehaviour
 	
 	private float offsetCounter = 0f;
 	
-	public Achievements()
-	{	
-		
-	}
-	
 	
 	
 	/// ~ Private Behaviors
@@ -582,7 +577,7 @@ public class Achievements : MonoBehaviour
 			if (AchievementIsPlaying == false)
 			{
 				StartCoroutine(AchievementObtained());
-				Checkpoint.CheckpointInfo2 = false;;
+				Checkpoint.CheckpointInfo2 = false;
 			}
 		}
 	}

@@ -445,7 +445,7 @@ public class EndScreen : MonoBehaviour
 		// to the plain key and the run count is zeroed.
 		if(PlayerPrefs.GetInt(("new" + PlayerPrefs.GetString("currentLevel")) + "_Orb") < PlayerPrefs.GetInt(("old" + PlayerPrefs.GetString("currentLevel") + "_Orb")))
 		{
-			PlayerPrefs.SetInt(("" + PlayerPrefs.GetString("currentLevel") + "_Orb"), PlayerPrefs.GetInt(("old" + PlayerPrefs.GetString("currentLevel") + "_Orb")));
+			PlayerPrefs.SetInt((PlayerPrefs.GetString("currentLevel") + "_Orb"), PlayerPrefs.GetInt(("old" + PlayerPrefs.GetString("currentLevel") + "_Orb")));
 			PlayerPrefs.SetInt(("new" + PlayerPrefs.GetString("currentLevel") + "_Orb"), 0);
 		}
 
@@ -459,7 +459,7 @@ public class EndScreen : MonoBehaviour
 	private void SetOldOrbs()
 	{
 		// Copies the plain orb key into "old", so the next comparison uses the current best.
-		PlayerPrefs.SetInt(("old" + PlayerPrefs.GetString("currentLevel") + "_Orb"), PlayerPrefs.GetInt(("" + PlayerPrefs.GetString("currentLevel") + "_Orb")));
+		PlayerPrefs.SetInt(("old" + PlayerPrefs.GetString("currentLevel") + "_Orb"), PlayerPrefs.GetInt((PlayerPrefs.GetString("currentLevel") + "_Orb")));
 	}
 	
 	private void SetCheckpointOrbs()

@@ -39,7 +39,7 @@ public class Finish : Tile {
 
 		// Level names longer than two digits after removing "level" count as bonus maps, which
 		// have no next level.
-		bool isBonusMap = ((levelName.Length) > 2 ? true : false);
+		bool isBonusMap = levelName.Length > 2;
 
 		int nextLevel = 0;
 
@@ -126,7 +126,7 @@ public class Finish : Tile {
 				
 				levelName = levelName.Replace("level", string.Empty);
 
-				bool isBonusMap = ((levelName.Length) > 2 ? true : false);
+				bool isBonusMap = levelName.Length > 2;
 
 				int nextLevel = 0;
 

@@ -110,7 +110,7 @@ public class GameplayManager : MonoBehaviour {
 	void Start() {		
 		// Height over width, so a wide landscape screen like 1920x1080 gives 0.5625 and moves the
 		// pause button.
-		float aspect = (float)Screen.height / (float)Screen.width;
+		float aspect = (float)Screen.height / Screen.width;
 		
 		if(PauseButton != null && aspect < 0.6f)
 		{

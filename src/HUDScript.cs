@@ -32,7 +32,7 @@ public class HUDScript : MonoBehaviour {
 		z3_Orb.text = PlayerPrefs.GetInt("level13_Orb")+PlayerPrefs.GetInt("level14_Orb")+PlayerPrefs.GetInt("level15_Orb")+PlayerPrefs.GetInt("level16_Orb")+PlayerPrefs.GetInt("level17_Orb")+PlayerPrefs.GetInt("level18_Orb")+"/300";
 		z4_Orb.text = PlayerPrefs.GetInt("level19_Orb")+PlayerPrefs.GetInt("level20_Orb")+PlayerPrefs.GetInt("level21_Orb")+PlayerPrefs.GetInt("level22_Orb")+PlayerPrefs.GetInt("level23_Orb")+PlayerPrefs.GetInt("level24_Orb")+"/300";
 		// Zone 5 reads only level 25, so its orb and star totals come from that one key.
-		z5_Orb.text = PlayerPrefs.GetInt("level25_Orb")+"/25";;
+		z5_Orb.text = PlayerPrefs.GetInt("level25_Orb")+"/25";
 		
 		//Star Counter
 		z1_Star.text = PlayerPrefs.GetInt("level1_Star")+PlayerPrefs.GetInt("level2_Star")+PlayerPrefs.GetInt("level3_Star")+PlayerPrefs.GetInt("level4_Star")+PlayerPrefs.GetInt("level5_Star")+PlayerPrefs.GetInt("level6_Star")+"/18";

@@ -638,16 +638,12 @@ public class LevelSelection : MonoBehaviour
 	/// </summary>
 	void PlayLockedSound()
 	{
-		AudioClip tempSound;
-		tempSound = Resources.Load("SoundEffects/menu_locked") as AudioClip;
-		Camera.main.audio.clip = tempSound;
+		Camera.main.audio.clip = Resources.Load("SoundEffects/menu_locked") as AudioClip;
 		Camera.main.audio.Play();
 	}
 	void PlayClickSound()
 	{
-		AudioClip tempSound;
-		tempSound = Resources.Load("SoundEffects/click_on") as AudioClip;
-		Camera.main.audio.clip = tempSound;
+		Camera.main.audio.clip = Resources.Load("SoundEffects/click_on") as AudioClip;
 		Camera.main.audio.Play();
 	}
 }

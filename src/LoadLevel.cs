@@ -756,7 +756,7 @@ public class LoadLevel : MonoBehaviour
                 {
                     holdingLeftHandle = true;
                     // if handle is on left ball
-                    handles.left.transform.position = new Vector3(x, handles.left.transform.position.y, handles.left.transform.position.z); ;
+                    handles.left.transform.position = new Vector3(x, handles.left.transform.position.y, handles.left.transform.position.z);
                 }
                 else
                 {

@@ -20,7 +20,7 @@ public class LocalNotifier : MonoBehaviour {
 		
 		// Stored as 1 once rated; any other value, including a missing key (0), means not yet
 		// rated.
-		bool ratedGame = (PlayerPrefs.GetInt("ratedGame") == 1? true : false);
+		bool ratedGame = PlayerPrefs.GetInt("ratedGame") == 1;
 		
 		// If the game has been opened a few times, activate the rating button
 		if(numTimesOpened > timesBeforeShowingRatingButton && !ratedGame)

@@ -79,7 +79,7 @@ public class MOTWTable : MonoBehaviour
 			// The stripped name is the PlayerPrefs key prefix for orbs and checkpoints and is what
 			// Play loads.
 			mapName = mapName.Replace(".txt","");	
-			playRow.mapName = "" + mapName;																					
+			playRow.mapName = mapName;																					
 					
 			int orbCount = PlayerPrefs.GetInt(mapName + "_Orb");
 			orbText.text = orbCount + "/50";
@@ -97,19 +97,19 @@ public class MOTWTable : MonoBehaviour
 			
 			
 			if(array.Length > 0)			
-				weekText.text = "" + array[0].ToUpper();				
+				weekText.text = array[0].ToUpper();				
 			if(array.Length > 1)			
-				nameText.text = "" + array[1].ToUpper();				
+				nameText.text = array[1].ToUpper();				
 			if(array.Length > 2)			
-				creatorText.text = "" + array[2].ToUpper();				
+				creatorText.text = array[2].ToUpper();				
 			if(array.Length > 3)			
-				difficultyText.text = "" + array[3].Replace(".txt","").ToUpper();
+				difficultyText.text = array[3].Replace(".txt","").ToUpper();
 				
 			
 			// The resume button is kept only when a checkpoint flag "True" is stored for this map.
 			if( PlayerPrefs.GetString("checkpoint" + mapName) == "True")
 			{				
-				checkpointRow.mapName = "" + mapName;						
+				checkpointRow.mapName = mapName;						
 			}
 			else
 			{								

@@ -39,7 +39,7 @@ public class MenuHUD : MonoBehaviour
 		Achievements.text = ""+PlayerPrefs.GetInt("Total_Achievement_Counter");
 		Orbs.text = ""+PlayerPrefs.GetInt("totalOrbs");
 		
-		MostPlayed.text = ""+PlayerPrefs.GetString("highestString");
+		MostPlayed.text = PlayerPrefs.GetString("highestString");
 		
 		SlowUsed.text = ""+PlayerPrefs.GetInt("Slow_Achievement_Counter");
 		EMPUsed.text = ""+PlayerPrefs.GetInt("EMP_Achievement_Counter");

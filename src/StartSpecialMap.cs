@@ -77,10 +77,6 @@ public class StartSpecialMap : MonoBehaviour {
 			StreamWriter writeSW = new StreamWriter(writeFS);
 			writeSW.Write(fileWriteString);
 			writeSW.Close();
-
-			string zoneName = string.Empty + item["Name"];
-			zoneName = zoneName.Replace(".txt", string.Empty);
-			
 		}
 		
 		// The raw JSON is kept so the special maps can still be listed offline from
