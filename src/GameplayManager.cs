@@ -102,7 +102,7 @@ public class GameplayManager : MonoBehaviour {
 	public static float normalSpeed = 2.6f;
 	public static float slowSpeed = 1.3f;
 	public static float highSpeed = 5.2f;
-	public static float speed = 2.6f;
+	public static float speed = normalSpeed;
 	
 	// used to calculate the effectrange for the EMP Powerup
 	public static float maxEmpDist = 7.0f;
@@ -584,7 +584,7 @@ public class GameplayManager : MonoBehaviour {
 			else if(activePowerup == "EMP")
 			{
 				empActive = false;
-				empDeactivationTime = 1.0f;
+				empDeactivationTime = EMP_DURATION;
 			}
 			
 			PlayerPrefs.SetString("activepowerup", string.Empty);
