@@ -72,8 +72,8 @@ public class MOTWTable : MonoBehaviour
 			// Names are split on '_' as week, map name, creator, difficulty; missing parts leave
 			// the row's default text.
 			Hashtable hash= (Hashtable) mapData[i];						
-			string creator_name = "" + hash["Name"];
-			string[] array = creator_name.Split('_');
+			string fileName = "" + hash["Name"];
+			string[] array = fileName.Split('_');
 			
 			string mapName = "" + hash["Name"];
 			// The stripped name is the PlayerPrefs key prefix for orbs and checkpoints and is what

@@ -359,8 +359,8 @@ public class ZoneSelection : MonoBehaviour {
 					if (hit_info.collider.gameObject.name != "BackButton") {
 						Object clickParticle = Resources.Load("Particles/8FB001");
 						if (clickParticle != null) {
-							GameObject newObject1 = Instantiate(clickParticle) as GameObject;
-							newObject1.transform.position = new Vector3(hit_info.point.x,5.25f,hit_info.point.z);
+							GameObject clickEffect = Instantiate(clickParticle) as GameObject;
+							clickEffect.transform.position = new Vector3(hit_info.point.x,5.25f,hit_info.point.z);
 						}
 					}
 					
@@ -433,14 +433,14 @@ public class ZoneSelection : MonoBehaviour {
 					if (hit_info.collider.gameObject.name == "BackButton") {
 						Object clickParticle = Resources.Load("Particles/8FB001");
 						if (clickParticle != null) {
-							GameObject newObject1 = Instantiate(clickParticle) as GameObject;
-							newObject1.transform.position = new Vector3(hit_info.point.x,6.3f,hit_info.point.z);
+							GameObject clickEffect = Instantiate(clickParticle) as GameObject;
+							clickEffect.transform.position = new Vector3(hit_info.point.x,6.3f,hit_info.point.z);
 						}
 						// In the level column, Back returns to the zone list; resetting
 						// LevelCounter to 0 replays the zones' return from the first threshold.
 						if (CurPositionx > 19.9f) {
-							AudioClip clicksoundres = Resources.Load("SoundEffects/click_back") as AudioClip;
-							audio.clip = clicksoundres;
+							AudioClip clickSound = Resources.Load("SoundEffects/click_back") as AudioClip;
+							audio.clip = clickSound;
 							audio.Play();
 							LevelMoving = false;
 							CameraPositionA = true;
